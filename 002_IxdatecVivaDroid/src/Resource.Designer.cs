@@ -1,0 +1,23 @@
+#pragma warning disable 1591
+
+namespace Ixdatec.Viva.Droid {
+	
+	
+	/// <summary>
+	///  This file was automatically generated and should not be edited.
+	/// </summary>
+	[global::System.CodeDom.Compiler.GeneratedCodeAttribute("Xamarin.Android.Build.Tasks", "13.1.0.5")]
+	public partial class Resource {
+		
+		public partial class Style {
+			
+			static Style() {
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Style() {
+			}
+		}
+	}
+}
+#pragma warning restore 1591
