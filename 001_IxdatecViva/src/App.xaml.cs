@@ -147,7 +147,7 @@ namespace Ixdatec.Viva
             var currentOperatingSystemTheme = DependencyService.Get<IEnvironment>().GetOperatingSystemTheme();
 
             // Any theme other than Light or Dark throws NotSupportedException.
-            var selectedTheme = currentOperatingSystemTheme switch
+            BaseTheme selectedTheme = currentOperatingSystemTheme switch
             {
                 Theme.Light => new LightTheme(),
                 Theme.Dark => new DarkTheme(),

@@ -27,11 +27,11 @@ namespace Ixdatec.Viva.Controls
 			{
 				if (localValue < 0)
 				{
-					Icon.Source = Resources.Icons.WaterTempMinus;
+					Icon.Source = Ixdatec.Viva.Resources.Icons.WaterTempMinus;
 				}
 				else
 				{
-					Icon.Source = Resources.Icons.WaterTempPlus;
+					Icon.Source = Ixdatec.Viva.Resources.Icons.WaterTempPlus;
 				}
 			}
 

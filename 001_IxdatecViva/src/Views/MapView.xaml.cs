@@ -67,7 +67,7 @@ namespace Ixdatec.Viva.Views
             // Assumes the main page is a FlyoutPage on iOS.
             if ( Device.RuntimePlatform == Device.iOS )
             {
-                ( Application.Current.MainPage as FlyoutPage ).IsGestureEnabled = true;
+                ( Application.Current.MainPage as Xamarin.Forms.FlyoutPage ).IsGestureEnabled = true;
             }
         }
 

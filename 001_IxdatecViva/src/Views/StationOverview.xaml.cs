@@ -85,7 +85,7 @@ namespace Ixdatec.Viva.Views
 
                 // Tapping runs the view model's Favorite command; Clicked below only swaps the
                 // icon.
-                item.SetBinding(MenuItem.CommandProperty, "Favorite");
+                item.SetBinding(Xamarin.Forms.MenuItem.CommandProperty, "Favorite");
                 item.Clicked += Item_Clicked;
 
                 ToolbarItems.Add(item);

@@ -1,0 +1,8 @@
+namespace Ixdatec.Viva.Models
+{
+    public enum WindType
+    {
+        AverageWind,
+        WindGusts
+    }
+}

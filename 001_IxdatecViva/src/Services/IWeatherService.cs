@@ -1,0 +1,17 @@
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using Ixdatec.Viva.Models;
+
+namespace Ixdatec.Viva.Services
+{
+    public interface IWeatherService
+    {
+        Task<List<WeatherForecast>> GetForecast(double latitide, double longitude);
+
+        Task<List<WeatherInfo>> GetSeaWeatherFromApi();
+
+        Task<List<WeatherInfo>> GetSeaWeather();
+
+        Task<WeatherInfo> GetSeaWeather(int id);
+    }
+}

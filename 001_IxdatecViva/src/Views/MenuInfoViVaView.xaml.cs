@@ -1,0 +1,21 @@
+using Ixdatec.Viva.Resources;
+using Xamarin.Forms;
+
+namespace Ixdatec.Viva.Views
+{
+    /// <summary>
+    /// The app info page: a short description and the app's version and build.
+    /// </summary>
+    public partial class MenuInfoViVaView : ContentPage
+    {
+        public MenuInfoViVaView()
+        {
+            InitializeComponent();
+
+            var v = DependencyService.Get<IAppVersion>();
+            Version.Text = v == null
+                ? Strings.AppVersion
+                : $"{Strings.AppVersion} {v.GetVersion()} ({v.GetBuild()})";
+        }
+    }
+}
