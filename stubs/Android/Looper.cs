@@ -16,7 +16,7 @@ namespace Android.OS
         readonly List<Action> _idleHandlers = new List<Action>();
         Thread _thread;
         int _busy;
-        long _lastWork = Environment.TickCount64;
+        long _lastWork = System.Environment.TickCount64;
 
         public static Looper MainLooper => Main;
 
@@ -32,7 +32,7 @@ namespace Android.OS
 
         public void Post(Action action)
         {
-            Interlocked.Exchange(ref _lastWork, Environment.TickCount64);
+            Interlocked.Exchange(ref _lastWork, System.Environment.TickCount64);
             _queue.Add(action);
         }
 
@@ -62,7 +62,7 @@ namespace Android.OS
                 }
                 Volatile.Write(ref _busy, 1);
                 Run(action);
-                Interlocked.Exchange(ref _lastWork, Environment.TickCount64);
+                Interlocked.Exchange(ref _lastWork, System.Environment.TickCount64);
             }
         }
 
@@ -81,12 +81,12 @@ namespace Android.OS
         /// <summary>Waits until nothing is queued, nothing runs, nothing is pending and the loop has been quiet a while.</summary>
         public void WaitUntilIdle(int quietMs = 250, int timeoutMs = 30000)
         {
-            var start = Environment.TickCount64;
-            while (Environment.TickCount64 - start < timeoutMs)
+            var start = System.Environment.TickCount64;
+            while (System.Environment.TickCount64 - start < timeoutMs)
             {
                 Thread.Sleep(20);
                 if (_queue.Count == 0 && Volatile.Read(ref _busy) == 0 && Volatile.Read(ref PendingOutside) <= 0
-                    && Environment.TickCount64 - Interlocked.Read(ref _lastWork) >= quietMs)
+                    && System.Environment.TickCount64 - Interlocked.Read(ref _lastWork) >= quietMs)
                     return;
             }
         }

@@ -116,7 +116,7 @@ namespace Ixdatec.Viva.Services
                     item.Latitude = stationInfo.Lat;
                     item.Longitude = stationInfo.Lon;
                     item.StationName = stationInfo.Name;
-                    item.Value = parameter?.Value ?? String.Empty;
+                    item.Value = parameter?.Value?.Replace(',', '.') ?? String.Empty;
                     item.Updated = parameter?.Updated ?? DateTime.MinValue;
                     item.ParameterType = parameterType;
                     WaterlevelReference waterLevelRef;
@@ -130,7 +130,7 @@ namespace Ixdatec.Viva.Services
             }
             else
             {
-                ApplicationData.Instance.Stations.Clear();
+                ApplicationData.Instance.Stations?.Clear();
             }
 
             return result;
@@ -376,7 +376,7 @@ namespace Ixdatec.Viva.Services
             }
             else
             {
-                ApplicationData.Instance.Stations.Clear();
+                ApplicationData.Instance.Stations?.Clear();
             }
 
             return result;

@@ -244,6 +244,7 @@ namespace Ixdatec.Viva.ViewModels
                     {
                         _stationService.AddFavorite(Station.Id);
                     }
+                    IsFavorite = !IsFavorite;
                 }, false);
             }
         }

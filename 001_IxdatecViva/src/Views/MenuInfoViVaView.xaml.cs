@@ -13,9 +13,7 @@ namespace Ixdatec.Viva.Views
             InitializeComponent();
 
             var v = DependencyService.Get<IAppVersion>();
-            Version.Text = v == null
-                ? Strings.AppVersion
-                : $"{Strings.AppVersion} {v.GetVersion()} ({v.GetBuild()})";
+            Version.Text = $"{Strings.AppVersion} {v.GetVersion()} ({v.GetBuild()})";
         }
     }
 }

@@ -1,4 +1,3 @@
-using System;
 using Ixdatec.Viva.ViewModels;
 using Xamarin.Forms;
 
@@ -33,15 +32,7 @@ namespace Ixdatec.Viva.Views
             }
 
             _hasLoaded = true;
-            try
-            {
-                await _viewModel.Initialize(_id);
-            }
-            catch (Exception)
-            {
-                // An unknown area or a failed fetch leaves the page empty; the service reports
-                // fetch failures itself.
-            }
+            await _viewModel.Initialize(_id);
         }
     }
 }

@@ -70,7 +70,7 @@ namespace Ixdatec.Viva.Views
                 {
                     item = new ToolbarItem
                     {
-                        Text = Strings.ToolbarRemoveAsFavorite,
+                        Text = Strings.ToolbarAddAsFavorite,
                         IconImageSource = Icons.AddAsFavorite
                     };
                 }
@@ -78,13 +78,13 @@ namespace Ixdatec.Viva.Views
                 {
                     item = new ToolbarItem
                     {
-                        Text = Strings.ToolbarAddAsFavorite,
+                        Text = Strings.ToolbarRemoveAsFavorite,
                         IconImageSource = Icons.RemoveFavorite
                     };
                 }
 
-                // Tapping runs the view model's Favorite command; Clicked below only swaps the
-                // icon.
+                // Tapping runs the view model's Favorite command; Clicked below swaps the icon and
+                // the text.
                 item.SetBinding(Xamarin.Forms.MenuItem.CommandProperty, "Favorite");
                 item.Clicked += Item_Clicked;
 
@@ -116,7 +116,9 @@ namespace Ixdatec.Viva.Views
             var item = (ToolbarItem)sender;
             // The casts make this a reference comparison. It matches only when the icon is the
             // same instance held by Icons.AddAsFavorite.
-            item.IconImageSource = (object)item.IconImageSource == (object)Icons.AddAsFavorite ? Icons.RemoveFavorite : Icons.AddAsFavorite;
+            var added = (object)item.IconImageSource == (object)Icons.AddAsFavorite;
+            item.IconImageSource = added ? Icons.RemoveFavorite : Icons.AddAsFavorite;
+            item.Text = added ? Strings.ToolbarRemoveAsFavorite : Strings.ToolbarAddAsFavorite;
         }
 
         protected override void OnSizeAllocated(double width, double height)

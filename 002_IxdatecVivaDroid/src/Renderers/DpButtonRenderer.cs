@@ -7,7 +7,7 @@ namespace Ixdatec.Viva.Droid.Renderers
 {
     public class DpButtonRenderer : ButtonRenderer
     {
-        private DpButtonRenderer(Context context) : base(context)
+        public DpButtonRenderer(Context context) : base(context)
         {
         }
 

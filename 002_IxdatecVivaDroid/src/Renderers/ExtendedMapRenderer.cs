@@ -25,6 +25,7 @@ namespace Ixdatec.Viva.Droid.Renderers {
         private readonly Context _context;
         private readonly Dictionary<Xamarin.Forms.Maps.Position, Marker> _pins = new Dictionary<Xamarin.Forms.Maps.Position, Marker>();
         private TileOverlay _tileOverlay;
+        private TileOverlay _sellerTileOverlay;
         private bool _mapDrawn = false;
         private int _reason = -1;
 
@@ -58,6 +59,9 @@ namespace Ixdatec.Viva.Droid.Renderers {
                 chartTiles.InvokeTileProvider(new CustomTileProvider());
                 _tileOverlay = _nativeMap.AddTileOverlay(chartTiles);
             }          
+            if (_customMap.ShowChartSeller) {
+                _sellerTileOverlay = _nativeMap.AddTileOverlay(new TileOverlayOptions().InvokeTileProvider(new CustomTileProvider(true)));
+            }
 
             // Restores the last saved view, which SavePosition keeps in App.MapCenter and
             // App.MapZoomLevel.
@@ -102,7 +106,7 @@ namespace Ixdatec.Viva.Droid.Renderers {
 
         private MapStyleOptions GetMapStyleOptions() {
             MapStyleOptions styleMap;
-            if (_customMap.MapTheme == ExtendedMap.MapThemeStyle.DarkMap) {
+            if (_customMap.MapTheme == ExtendedMap.MapThemeStyle.Dark) {
                 using (var sr = new StreamReader(_context.Assets.Open("darkMap.json"))) {
                     var jsonStyle = sr.ReadToEnd();
                     styleMap = new MapStyleOptions(jsonStyle);
@@ -186,7 +190,7 @@ namespace Ixdatec.Viva.Droid.Renderers {
 
                     paint.GetTextBounds(text, 0, text.Length, bounds);
 
-                    paint.Color = style == CustomPinStyle.Heavylines ? Android.Graphics.Color.OrangeRed : Android.Graphics.Color.Black;
+                    paint.Color = style == CustomPinStyle.warning ? Android.Graphics.Color.OrangeRed : Android.Graphics.Color.Black;
                     paint.StrokeWidth = 8;
                     paint.TextSize = scale;
                     paint.FakeBoldText = true;
@@ -292,6 +296,16 @@ namespace Ixdatec.Viva.Droid.Renderers {
                 }
             }
 
+            if (e.PropertyName == ExtendedMap.ShowChartSellerProperty.PropertyName) {
+                if (_customMap.ShowChartSeller) {
+                    _sellerTileOverlay = _nativeMap.AddTileOverlay(new TileOverlayOptions().InvokeTileProvider(new CustomTileProvider(true)));
+                }
+                else {
+                    _sellerTileOverlay?.Remove();
+                    _sellerTileOverlay = null;
+                }
+            }
+
             // Saving also runs when the visible region changes or the saving property is toggled,
             // not only after user gestures.
             if (e.PropertyName == "VisibleRegion" || e.PropertyName == ExtendedMap.IsSavingProperty.PropertyName) {
@@ -331,10 +345,12 @@ namespace Ixdatec.Viva.Droid.Renderers {
         /// <summary>
         /// Tiles are requested at 256 by 256 pixels, the size the map's tile grid expects.
         /// </summary>
-        public CustomTileProvider() : base(256, 256) { }
+        private readonly bool _seller;
+
+        public CustomTileProvider(bool seller = false) : base(256, 256) { _seller = seller; }
 
         public override URL GetTileUrl(int x, int y, int zoom) {
-            var url = MapHelper.CreateChartUrl(x, y, zoom);
+            var url = _seller ? MapHelper.CreateChartSellerUrl(x, y, zoom) : MapHelper.CreateChartUrl(x, y, zoom);
             return new URL(url);
         }
     }
