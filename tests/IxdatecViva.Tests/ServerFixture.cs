@@ -18,6 +18,9 @@ namespace IxdatecViva.Tests
         public ServerFixture()
         {
             Environment.SetEnvironmentVariable("PLUGIN_SETTINGS_FILE", Path.Combine(Path.GetTempPath(), $"viva-tests-{Guid.NewGuid()}.json"));
+            // The Android platform stand-in as MainActivity starts it: the main loop and Forms.
+            Android.OS.Looper.MainLooper.Start();
+            Xamarin.Forms.Platform.Android.Forms.Init(Android.App.Application.Context, null);
             Start();
         }
 
