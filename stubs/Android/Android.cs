@@ -127,6 +127,20 @@ namespace Android.App
             next.PerformResume();
         });
 
+        /// <summary>The app is closed: every activity is stopped and destroyed, top first.</summary>
+        public static void Close()
+        {
+            while (Stack.Count > 0)
+            {
+                var top = Top;
+                Stack.Remove(top);
+                top.PerformPause();
+                top.PerformStop();
+                top.PerformDestroy();
+            }
+            AppClosed = true;
+        }
+
         /// <summary>The phone is put aside (true) or taken up again (false): the top activity is stopped or restarted.</summary>
         public static void Background(bool toBackground)
         {

@@ -279,6 +279,10 @@ namespace Ixdatec.Viva.Droid.Renderers {
 
         protected override void OnElementPropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e) {
             base.OnElementPropertyChanged(sender, e);
+            // Until OnMapReady there is no native map; it then applies the current values itself.
+            if (_nativeMap == null) {
+                return;
+            }
 
             if (e.PropertyName == ExtendedMap.ShowChartProperty.PropertyName) {
                 // Turning the chart on adds a new overlay each time; turning it off removes the
