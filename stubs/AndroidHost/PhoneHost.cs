@@ -478,7 +478,12 @@ namespace AndroidHost
                 if (e.Key == "System.Net.Http.HttpRequestOut.Start")
                     Interlocked.Increment(ref Looper.PendingOutside);
                 else if (e.Key == "System.Net.Http.HttpRequestOut.Stop")
+                {
+                    // The reply's continuation is posted just after this; the posted no-op keeps
+                    // the loop from counting as quiet before it arrives.
+                    Looper.MainLooper.Post(() => { });
                     Interlocked.Decrement(ref Looper.PendingOutside);
+                }
             }
 
             public void OnCompleted() { }
