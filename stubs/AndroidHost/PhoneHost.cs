@@ -479,10 +479,13 @@ namespace AndroidHost
                     Interlocked.Increment(ref Looper.PendingOutside);
                 else if (e.Key == "System.Net.Http.HttpRequestOut.Stop")
                 {
-                    // The reply's continuation is posted just after this; the posted no-op keeps
-                    // the loop from counting as quiet before it arrives.
-                    Looper.MainLooper.Post(() => { });
-                    Interlocked.Decrement(ref Looper.PendingOutside);
+                    // Stop comes with the reply's headers; its body is still read before the
+                    // continuation is posted, so the request counts a little longer.
+                    System.Threading.Tasks.Task.Delay(500).ContinueWith(_ =>
+                    {
+                        Looper.MainLooper.Post(() => { });
+                        Interlocked.Decrement(ref Looper.PendingOutside);
+                    });
                 }
             }
 
