@@ -31,6 +31,9 @@ namespace IxdatecViva.Tests
             settingsFile = Path.Combine(Path.GetTempPath(), $"viva-phone-{Guid.NewGuid()}.json");
             var phone = new Phone(settingsFile);
             phone.Do("tap OK");
+            // A cold first start can take longer than one quiet spell of the main loop.
+            for (var i = 0; i < 20 && !phone.Screen.Contains("(marker "); i++)
+                phone.Do();
             return phone;
         }
 
@@ -38,6 +41,7 @@ namespace IxdatecViva.Tests
         {
             foreach (var line in lines)
                 Call("Input", line);
+            Call("WaitIdle");
             return Screen = (string)Call("Screen");
         }
 
