@@ -55,10 +55,6 @@ namespace AsyncAwaitBestPractices
 
         public void AddEventHandler(EventHandler<TEventArgs> handler, [CallerMemberName] string eventName = "")
         {
-            if (handler == null)
-                throw new ArgumentNullException(nameof(handler));
-            if (string.IsNullOrWhiteSpace(eventName))
-                throw new ArgumentNullException(nameof(eventName));
 
             lock (_gate)
             {
@@ -74,10 +70,6 @@ namespace AsyncAwaitBestPractices
 
         public void RemoveEventHandler(EventHandler<TEventArgs> handler, [CallerMemberName] string eventName = "")
         {
-            if (handler == null)
-                throw new ArgumentNullException(nameof(handler));
-            if (string.IsNullOrWhiteSpace(eventName))
-                throw new ArgumentNullException(nameof(eventName));
 
             lock (_gate)
             {

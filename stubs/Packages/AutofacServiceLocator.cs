@@ -15,13 +15,11 @@ namespace Autofac.Extras.CommonServiceLocator
 
         public AutofacServiceLocator(IComponentContext container)
         {
-            _container = container ?? throw new ArgumentNullException(nameof(container));
+            _container = container;
         }
 
         protected override object DoGetInstance(Type serviceType, string key)
         {
-            if (serviceType == null)
-                throw new ArgumentNullException(nameof(serviceType));
             return key != null
                 ? _container.ResolveNamed(key, serviceType)
                 : _container.Resolve(serviceType);
@@ -29,8 +27,6 @@ namespace Autofac.Extras.CommonServiceLocator
 
         protected override IEnumerable<object> DoGetAllInstances(Type serviceType)
         {
-            if (serviceType == null)
-                throw new ArgumentNullException(nameof(serviceType));
             var enumerableType = typeof(IEnumerable<>).MakeGenericType(serviceType);
             var instance = _container.Resolve(enumerableType);
             return ((IEnumerable)instance).Cast<object>();

@@ -102,10 +102,6 @@ namespace MightyLittleGeodesy.Positions
 
         public SWEREF99Position(WGS84Position position, SWEREFProjection projection)
         {
-            if (position == null)
-                throw new ArgumentNullException(nameof(position));
-            if (projection != SWEREFProjection.sweref_99_tm)
-                throw new ArgumentOutOfRangeException(nameof(projection));
             Projection = projection;
             double[] grid = GaussKreuger.Sweref99TM().geodetic_to_grid(position.Latitude, position.Longitude);
             Latitude = grid[0];

@@ -33,8 +33,6 @@ namespace Plugin.Settings
         static readonly Lazy<ISettings> Implementation =
             new Lazy<ISettings>(() => new JsonFileSettings(), System.Threading.LazyThreadSafetyMode.ExecutionAndPublication);
 
-        public static bool IsSupported => true;
-
         public static ISettings Current => Implementation.Value;
     }
 
@@ -91,15 +89,11 @@ namespace Plugin.Settings
 
         bool TryGet(string key, out JsonElement value)
         {
-            if (key == null)
-                throw new ArgumentNullException(nameof(key));
             return Values.TryGetValue(key, out value);
         }
 
         bool Set(string key, JsonElement value)
         {
-            if (key == null)
-                throw new ArgumentNullException(nameof(key));
             var values = Values;
             values[key] = value;
             try

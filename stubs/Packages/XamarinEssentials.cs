@@ -17,8 +17,6 @@ namespace Xamarin.Essentials
     {
         public static Task OpenAsync(Uri uri)
         {
-            if (uri == null)
-                throw new ArgumentNullException(nameof(uri));
 #pragma warning disable CS0618 // Device.OpenUri is what the Xamarin.Forms platform offers here
             Device.OpenUri(uri);
 #pragma warning restore CS0618

@@ -113,8 +113,6 @@ namespace Xamarin.Forms.Maps
 
         public void MoveToRegion(MapSpan mapSpan)
         {
-            if (mapSpan == null)
-                throw new ArgumentNullException(nameof(mapSpan));
             VisibleRegion = mapSpan;
             OnPropertyChanged(nameof(VisibleRegion));
         }

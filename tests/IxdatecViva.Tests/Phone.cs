@@ -21,6 +21,18 @@ namespace IxdatecViva.Tests
             _host = Activator.CreateInstance(assembly.GetType("AndroidHost.PhoneHost"));
             Call("Start");
             Screen = (string)Call("Screen");
+            if (Screen.Contains("== = Karta =="))
+                WaitForPins();
+        }
+
+        /// <summary>
+        /// A cold start can take longer than one quiet spell of the main loop; a map that still
+        /// shows no pins is refreshed, as a user would.
+        /// </summary>
+        private void WaitForPins()
+        {
+            for (var i = 0; i < 12 && !Screen.Contains("(marker "); i++)
+                Do(i % 4 == 3 ? new[] { "tap Uppdatera" } : new string[0]);
         }
 
         public string Screen { get; private set; }
@@ -31,9 +43,7 @@ namespace IxdatecViva.Tests
             settingsFile = Path.Combine(Path.GetTempPath(), $"viva-phone-{Guid.NewGuid()}.json");
             var phone = new Phone(settingsFile);
             phone.Do("tap OK");
-            // A cold first start can take longer than one quiet spell of the main loop.
-            for (var i = 0; i < 20 && !phone.Screen.Contains("(marker "); i++)
-                phone.Do();
+            phone.WaitForPins();
             return phone;
         }
 
