@@ -50,9 +50,12 @@ namespace Ixdatec.Viva.Droid.Renderers {
             _nativeMap.SetOnCameraIdleListener(this);
             _nativeMap.UiSettings.RotateGesturesEnabled = false;
             _nativeMap.InfoWindowClick += OnInfoWindowClick;
-            // Only pins added after this point get markers, because the handler reacts only to new
-            // items in the collection.
+            // The handler reacts only to new items in the collection, so pins added before the map
+            // was ready are handed to it here.
             _customMap.CustomPins.CollectionChanged += CustomPins_CollectionChanged;
+            if (_customMap.CustomPins.Count > 0) {
+                CustomPins_CollectionChanged(_customMap.CustomPins, new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add, _customMap.CustomPins.ToList()));
+            }
 
             if (_customMap.ShowChart) {
                 var chartTiles = new TileOverlayOptions();
