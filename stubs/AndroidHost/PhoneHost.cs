@@ -100,8 +100,18 @@ namespace AndroidHost
                 Events.Add(line);
         }
 
-        /// <summary>Waits until the main loop has nothing left to do.</summary>
-        public void WaitIdle() => Looper.MainLooper.WaitUntilIdle();
+        /// <summary>
+        /// Waits until the main loop has nothing left to do and the screen shows no busy
+        /// indicator, as a user waits for the spinner to stop (30 seconds at most).
+        /// </summary>
+        public void WaitIdle()
+        {
+            var start = System.Environment.TickCount64;
+            do
+                Looper.MainLooper.WaitUntilIdle();
+            while (OnMain(() => !ActivityThread.AppClosed && Build().Any(i => i.Text == "(busy)"))
+                && System.Environment.TickCount64 - start < 30000);
+        }
 
         /// <summary>Closes the app (Application sleeps, activities are destroyed).</summary>
         public void Stop()
@@ -161,34 +171,40 @@ namespace AndroidHost
         }
 
         /// <summary>What the screen shows now, as text.</summary>
-        public string Screen()
+        public string Screen() => OnMain(() =>
         {
-            string screen = null;
+            var sb = new StringBuilder();
+            if (ActivityThread.AppClosed)
+                sb.AppendLine("(app closed: home screen)");
+            else
+                foreach (var item in Build().Where(i => !i.Hidden))
+                    sb.AppendLine(item.Text);
+            lock (Events)
+            {
+                foreach (var e in Events)
+                    sb.AppendLine(e);
+                Events.Clear();
+            }
+            lock (Forms.OpenedUris)
+            {
+                foreach (var uri in Forms.OpenedUris)
+                    sb.AppendLine("[opened] " + uri);
+                Forms.OpenedUris.Clear();
+            }
+            return sb.ToString().TrimEnd();
+        });
+
+        /// <summary>Runs a look at the screen on the main thread and returns what it found.</summary>
+        static T OnMain<T>(Func<T> look)
+        {
+            T result = default;
             using (var done = new ManualResetEventSlim())
             {
                 Looper.MainLooper.Post(() =>
                 {
                     try
                     {
-                        var sb = new StringBuilder();
-                        if (ActivityThread.AppClosed)
-                            sb.AppendLine("(app closed: home screen)");
-                        else
-                            foreach (var item in Build().Where(i => !i.Hidden))
-                                sb.AppendLine(item.Text);
-                        lock (Events)
-                        {
-                            foreach (var e in Events)
-                                sb.AppendLine(e);
-                            Events.Clear();
-                        }
-                        lock (Forms.OpenedUris)
-                        {
-                            foreach (var uri in Forms.OpenedUris)
-                                sb.AppendLine("[opened] " + uri);
-                            Forms.OpenedUris.Clear();
-                        }
-                        screen = sb.ToString().TrimEnd();
+                        result = look();
                     }
                     finally
                     {
@@ -197,7 +213,7 @@ namespace AndroidHost
                 });
                 done.Wait();
             }
-            return screen;
+            return result;
         }
 
         // ---- the screen as a list of items, outermost page first ----

@@ -21,18 +21,6 @@ namespace IxdatecViva.Tests
             _host = Activator.CreateInstance(assembly.GetType("AndroidHost.PhoneHost"));
             Call("Start");
             Screen = (string)Call("Screen");
-            if (Screen.Contains("== = Karta =="))
-                WaitForPins();
-        }
-
-        /// <summary>
-        /// A cold start can take longer than one quiet spell of the main loop; a map that still
-        /// shows no pins is refreshed, as a user would.
-        /// </summary>
-        private void WaitForPins()
-        {
-            for (var i = 0; i < 12 && !Screen.Contains("(marker "); i++)
-                Do(i % 4 == 3 ? new[] { "tap Uppdatera" } : new string[0]);
         }
 
         public string Screen { get; private set; }
@@ -43,7 +31,6 @@ namespace IxdatecViva.Tests
             settingsFile = Path.Combine(Path.GetTempPath(), $"viva-phone-{Guid.NewGuid()}.json");
             var phone = new Phone(settingsFile);
             phone.Do("tap OK");
-            phone.WaitForPins();
             return phone;
         }
 
@@ -51,7 +38,6 @@ namespace IxdatecViva.Tests
         {
             foreach (var line in lines)
                 Call("Input", line);
-            Call("WaitIdle");
             return Screen = (string)Call("Screen");
         }
 
