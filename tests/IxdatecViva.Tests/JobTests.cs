@@ -157,7 +157,7 @@ namespace IxdatecViva.Tests
             Assert.Contains("Landsort", phone.Do("menu", "tap Favoriter"));
             phone.Do("tap Landsort");
             Assert.Contains("[toolbar: Lägg till som favorit]", phone.Do("tap Ta bort som favorit"));
-            Assert.DoesNotContain("Landsort", phone.Do("back", "menu", "tap Karta", "menu", "tap Favoriter").Replace("(marker Landsort", ""));
+            Assert.Equal("== = Favoriter ==", phone.Do("back").Trim());
         }
 
         [Fact]

@@ -34,8 +34,8 @@ namespace Ixdatec.Viva.ViewModels
         public async Task Initialize()
         {
             var allStations = await _stationService.GetFavorites();
-            // A null or empty result leaves Stations as it was, which is null on first load.
-            if (allStations != null && allStations.Count > 0)
+            // A null result leaves Stations as it was, which is null on first load.
+            if (allStations != null)
                 Stations = new ObservableCollection<ViVaStation>(allStations.OrderBy(x => x.Name));
         }
 
