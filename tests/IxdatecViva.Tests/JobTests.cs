@@ -166,6 +166,7 @@ namespace IxdatecViva.Tests
             var phone = Phone.OnMap(out _);
             phone.Do("tap Landsort");
             var wind = phone.Do("tap Byvind [m/s]");
+            Assert.Contains("== < Landsort ==", wind);
             Assert.Contains("Byvind", wind);
             Assert.Contains("24 points", wind);
             Assert.Contains("Riktning", wind);

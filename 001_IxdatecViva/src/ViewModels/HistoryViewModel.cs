@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading.Tasks;
+using Ixdatec.Viva.Helpers;
 using Ixdatec.Viva.Models;
 using Ixdatec.Viva.Resources;
 using Ixdatec.Viva.Services;
@@ -116,6 +117,7 @@ namespace Ixdatec.Viva.ViewModels
         {
             IsBusy = true;
             SensorName = sensorName;
+            StationName = ApplicationData.Instance.Stations?.FirstOrDefault(x => x.ID == id)?.Name;
             var history = await _stationService.GetHistory(id, sensorName, isMVY);
             // With no history, headings are not fetched, and title, unit and ShouldCrossZero keep
             // their previous values.
