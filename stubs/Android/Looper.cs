@@ -4,6 +4,7 @@
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Threading;
 
 namespace Android.OS
@@ -38,13 +39,38 @@ namespace Android.OS
 
         public void AddIdleHandler(Action handler) => _idleHandlers.Add(handler);
 
-        /// <summary>Starts the main thread (once) and returns.</summary>
+        /// <summary>
+        /// Starts the main thread (once) and returns. As Android's runtime does, the phone's language
+        /// becomes the culture of the main thread and the default for every other thread.
+        /// </summary>
         public void Start()
         {
             if (_thread != null)
                 return;
-            _thread = new Thread(Loop) { IsBackground = true, Name = "main" };
+            var culture = PhoneCulture(Java.Util.Locale.Default.ToLanguageTag());
+            CultureInfo.DefaultThreadCurrentCulture = CultureInfo.DefaultThreadCurrentUICulture = culture;
+            _thread = new Thread(() =>
+            {
+                CultureInfo.CurrentCulture = CultureInfo.CurrentUICulture = culture;
+                Loop();
+            }) { IsBackground = true, Name = "main" };
             _thread.Start();
+        }
+
+        /// <summary>A tag .NET does not know falls back to its language alone, an unknown language to the invariant culture.</summary>
+        static CultureInfo PhoneCulture(string tag)
+        {
+            foreach (var name in new[] { tag, tag.Split('-')[0] })
+            {
+                try
+                {
+                    return new CultureInfo(name);
+                }
+                catch (CultureNotFoundException)
+                {
+                }
+            }
+            return CultureInfo.InvariantCulture;
         }
 
         void Loop()

@@ -181,7 +181,7 @@ namespace IxdatecViva.Tests
             var phone = Phone.OnMap(out _);
             var screen = phone.Do("menu", "tap Stationer");
 
-            Assert.Contains("# F\n- Falsterbo\n- Forsmark\n# G\n- Göteborg Torshamnen\n# L\n- Landsort", screen);
+            Assert.Contains("# F\n- Falsterbo\n- Forsmark\n# G\n- Göteborg Torshamnen\n# L\n- Landsort\n# V\n- Vänersborg\n# Ö\n- Ölands norra udde", screen);
             Assert.Contains("== < Vänersborg ==", phone.Do("tap Vänersborg"));
         }
 

@@ -1,6 +1,7 @@
 using MightyLittleGeodesy.Classes;
 using MightyLittleGeodesy.Positions;
 using System;
+using System.Globalization;
 
 namespace Ixdatec.Viva.Utils
 {
@@ -16,12 +17,11 @@ namespace Ixdatec.Viva.Utils
             SWEREF99Position swePositionLat1 = new SWEREF99Position(new WGS84Position(Lat1, Lon1), SWEREF99Position.SWEREFProjection.sweref_99_tm);
             SWEREF99Position swePositionLat2 = new SWEREF99Position(new WGS84Position(Lat2, Lon2), SWEREF99Position.SWEREFProjection.sweref_99_tm);
 
-            // ToString uses the current culture, which may write a comma as the decimal separator,
-            // but the URL needs a dot.
-            var swerefLat1 = swePositionLat1.Latitude.ToString().Replace(',', '.');
-            var swerefLat2 = swePositionLat2.Latitude.ToString().Replace(',', '.');
-            var swerefLon1 = swePositionLat1.Longitude.ToString().Replace(',', '.');
-            var swerefLon2 = swePositionLat2.Longitude.ToString().Replace(',', '.');
+            // Written with the invariant culture: the URL needs a dot and an ASCII minus sign.
+            var swerefLat1 = swePositionLat1.Latitude.ToString(CultureInfo.InvariantCulture);
+            var swerefLat2 = swePositionLat2.Latitude.ToString(CultureInfo.InvariantCulture);
+            var swerefLon1 = swePositionLat1.Longitude.ToString(CultureInfo.InvariantCulture);
+            var swerefLon2 = swePositionLat2.Longitude.ToString(CultureInfo.InvariantCulture);
 
             // BBOX order is west, south, east, north.
             var url = $"https://charts.example/MapService/wms.axd/SjkbasFastRasterViewEnkel?SERVICE=WMS&VERSION=1.3.0&REQUEST=GetMap&FORMAT=image%2Fpng&TRANSPARENT=true&Layers=SjkbasFastEnkel&WIDTH=256&HEIGHT=256&CRS=EPSG%3A32633&STYLES=&BBOX={swerefLon2},{swerefLat2},{swerefLon1},{swerefLat1}&WIDTH=256&HEIGHT=256";
@@ -34,10 +34,10 @@ namespace Ixdatec.Viva.Utils
             double Lat1, Lat2, Lon1, Lon2;
             TileXYZoomToBBox(x, y, z, out Lat1, out Lat2, out Lon1, out Lon2);
 
-            var wgsLat1 = Lat1.ToString().Replace(',', '.');
-            var wgsLat2 = Lat2.ToString().Replace(',', '.');
-            var wgsLon1 = Lon1.ToString().Replace(',', '.');
-            var wgsLon2 = Lon2.ToString().Replace(',', '.');
+            var wgsLat1 = Lat1.ToString(CultureInfo.InvariantCulture);
+            var wgsLat2 = Lat2.ToString(CultureInfo.InvariantCulture);
+            var wgsLon1 = Lon1.ToString(CultureInfo.InvariantCulture);
+            var wgsLon2 = Lon2.ToString(CultureInfo.InvariantCulture);
 
             var url = $"https://chartcatalog.example/MapService/wms.axd/Sjokort_forsaljare?LAYERS=LOLayerForsaljare&FORMAT=image%2Fpng&TRANSPARENT=true&ISBASELAYER=true&SERVICE=WMS&VERSION=1.1.1&REQUEST=GetMap&STYLES=&SRS=EPSG%3A4326&BBOX={wgsLon2},{wgsLat2},{wgsLon1},{wgsLat1}&WIDTH=256&HEIGHT=256";
             return url;
