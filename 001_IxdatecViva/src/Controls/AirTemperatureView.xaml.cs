@@ -12,22 +12,31 @@ namespace Ixdatec.Viva.Controls
 			string value,
 			string unit,
 			DateTime updated)
+			: this(backgroundColor, value, unit, updated, Strings.StationAirTemp, Icons.AirTempMinus, Icons.AirTempPlus)
+		{
+		}
+
+		// The dew point tile differs only in its caption and icons.
+		protected AirTemperatureView(
+			Color backgroundColor,
+			string value,
+			string unit,
+			DateTime updated,
+			string sensorName,
+			ImageSource minusIcon,
+			ImageSource plusIcon)
 		{
 			InitializeComponent();
 			BackgroundColor = backgroundColor;
 			Value.Text = value;
-			// The caption comes from the XAML; the unit is appended to it.
-			SensorName.Text += $" [{unit}]";
-			// As on WaterTemperatureView: below zero gets the minus icon, an unparsable value keeps
-			// the icon set by InitializeComponent.
-			if (double.TryParse(
+			SensorName.Text = $"{sensorName} [{unit}]";
+			// As on WaterTemperatureView: below zero gets the minus icon; zero and an unparsable
+			// value get the plus icon.
+			Icon.Source = double.TryParse(
 				value,
 				NumberStyles.Float | NumberStyles.AllowThousands,
 				CultureInfo.InvariantCulture,
-				out var localValue))
-			{
-				Icon.Source = localValue < 0 ? Icons.AirTempMinus : Icons.AirTempPlus;
-			}
+				out var localValue) && localValue < 0 ? minusIcon : plusIcon;
 
 			Value.FontSize = ViewBase.ValueFontSize;
 			Value.FontAttributes = FontAttributes.Bold;
