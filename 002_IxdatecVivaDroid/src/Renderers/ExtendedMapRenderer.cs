@@ -349,11 +349,11 @@ namespace Ixdatec.Viva.Droid.Renderers {
     }
 
     public class CustomTileProvider : UrlTileProvider {
+        private readonly bool _seller;
+
         /// <summary>
         /// Tiles are requested at 256 by 256 pixels, the size the map's tile grid expects.
         /// </summary>
-        private readonly bool _seller;
-
         public CustomTileProvider(bool seller = false) : base(256, 256) { _seller = seller; }
 
         public override URL GetTileUrl(int x, int y, int zoom) {
