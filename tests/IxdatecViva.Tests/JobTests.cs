@@ -31,7 +31,7 @@ namespace IxdatecViva.Tests
         [Fact]
         public void FirstStartShowsTheIntroOnce()
         {
-            var file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), $"viva-phone-{Guid.NewGuid()}.json");
+            var file = Phone.NewSettingsFile();
             var first = new Phone(file);
             Assert.Contains("Välkommen till ViVa", first.Screen);
             Assert.Contains("Nytt: vattenstånd i MVY", first.Screen);
@@ -46,7 +46,7 @@ namespace IxdatecViva.Tests
         [Fact]
         public void LinksOpenInTheBrowser()
         {
-            var intro = new Phone(System.IO.Path.Combine(System.IO.Path.GetTempPath(), $"viva-phone-{Guid.NewGuid()}.json"));
+            var intro = new Phone(Phone.NewSettingsFile());
             Assert.Contains("[opened] http://ixdatec.se/", intro.Do("tap ixdatec.se"));
 
             var phone = Phone.OnMap(out _);
@@ -268,7 +268,7 @@ namespace IxdatecViva.Tests
         [Fact]
         public void ServiceDownShowsTheConnectionAlertOnce()
         {
-            var file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), $"viva-phone-{Guid.NewGuid()}.json");
+            var file = Phone.NewSettingsFile();
             _server.Stop();
             try
             {
@@ -287,7 +287,7 @@ namespace IxdatecViva.Tests
         [Fact]
         public void LabelsAndButtonsAreSizedInDpAndPickersCentred()
         {
-            Registrar.RegisterAll(new[] { typeof(ExportRendererAttribute), typeof(DpLabelRenderer) }.Take(1).ToArray());
+            Registrar.RegisterAll(new[] { typeof(ExportRendererAttribute) });
             var context = Android.App.Application.Context;
 
             var label = Registrar.Registered.GetHandlerForObject<DpLabelRenderer>(new Label(), context);

@@ -28,11 +28,14 @@ namespace IxdatecViva.Tests
         /// <summary>A fresh install, past the intro page, showing the map.</summary>
         public static Phone OnMap(out string settingsFile)
         {
-            settingsFile = Path.Combine(Path.GetTempPath(), $"viva-phone-{Guid.NewGuid()}.json");
+            settingsFile = NewSettingsFile();
             var phone = new Phone(settingsFile);
             phone.Do("tap OK");
             return phone;
         }
+
+        /// <summary>A settings file of its own, as a fresh install has.</summary>
+        public static string NewSettingsFile() => Path.Combine(Path.GetTempPath(), $"viva-phone-{Guid.NewGuid()}.json");
 
         public string Do(params string[] lines)
         {
