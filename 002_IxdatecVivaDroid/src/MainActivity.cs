@@ -24,7 +24,6 @@ namespace Ixdatec.Viva.Droid
             // The history chart may turn with the phone; every other page stays in portrait.
             MessagingCenter.Subscribe<HistoryView>(this, "AllowLandscape", sender => RequestedOrientation = ScreenOrientation.Sensor);
             MessagingCenter.Subscribe<HistoryView>(this, "PreventLandscape", sender => RequestedOrientation = ScreenOrientation.Portrait);
-            MessagingCenter.Subscribe<MapView>(this, "AllowLandscape", sender => RequestedOrientation = ScreenOrientation.Sensor);
             MessagingCenter.Subscribe<MapView>(this, "PreventLandscape", sender => RequestedOrientation = ScreenOrientation.Portrait);
 
             LoadApplication(new App());
