@@ -450,10 +450,12 @@ namespace Xamarin.Forms.Platform.Android
                 return; // container pages: their shown children are walked on their own
             if (element is ListView listView)
             {
+                Cell lastHeader = null;
                 foreach (var (header, cell, _, _) in ListCells(listView).ToList())
                 {
-                    if (header is ViewCell headerCell && cell == ListCells(listView).First(c => c.header == header).cell)
+                    if (header is ViewCell headerCell && header != lastHeader)
                         CreateRenderers(headerCell.View);
+                    lastHeader = header;
                     if (cell is ViewCell viewCell)
                         CreateRenderers(viewCell.View);
                 }

@@ -36,8 +36,6 @@ namespace AndroidHost
             public bool Hidden; // a second name for an item, so "tap <text>" finds it by its bare text
         }
 
-        public string PackageDirectory { get; private set; }
-
         /// <summary>Installs the app (once per process) and starts its launcher activity; returns when the phone is idle.</summary>
         public void Start()
         {
@@ -58,11 +56,10 @@ namespace AndroidHost
         {
             lock (Sync)
             {
-                PackageDirectory = FindPackage();
                 if (_installed)
                     return;
                 _installed = true;
-                ActivityThread.PackageDirectory = PackageDirectory;
+                ActivityThread.PackageDirectory = FindPackage();
                 Looper.MainLooper.Crashed += ex =>
                 {
                     Console.Error.WriteLine("[crash] " + ex);
@@ -198,21 +195,7 @@ namespace AndroidHost
         static T OnMain<T>(Func<T> look)
         {
             T result = default;
-            using (var done = new ManualResetEventSlim())
-            {
-                Looper.MainLooper.Post(() =>
-                {
-                    try
-                    {
-                        result = look();
-                    }
-                    finally
-                    {
-                        done.Set();
-                    }
-                });
-                done.Wait();
-            }
+            new LooperSynchronizationContext(Looper.MainLooper).Send(_ => result = look(), null);
             return result;
         }
 
@@ -290,9 +273,9 @@ namespace AndroidHost
             switch (element)
             {
                 case Label label:
-                    var text = label.FormattedText?.ToString() ?? label.Text;
-                    if (!string.IsNullOrWhiteSpace(text))
-                        items.Add(new Item { Text = text.Trim().Replace("\r", "").Replace("\n", " / "), Tap = TapFor(label) });
+                    var text = LabelText(label);
+                    if (text != null)
+                        items.Add(new Item { Text = text, Tap = TapFor(label) });
                     return;
                 case Button button:
                     items.Add(new Item { Text = $"[{button.Text}]", Tap = () => ((IButtonController)button).SendClicked() });
@@ -332,14 +315,27 @@ namespace AndroidHost
                     AddChart(items, chart);
                     return;
             }
-            IEnumerable<Element> children = ((IElementController)element).LogicalChildren;
-            if (element is Grid)
-                children = children.OrderBy(c => Grid.GetRow((BindableObject)c)).ThenBy(c => Grid.GetColumn((BindableObject)c));
-            foreach (var child in children.ToList())
+            foreach (var child in Children(element))
                 AddElement(items, child);
         }
 
-        /// <summary>A tap on a view: the nearest tap gesture on it or an ancestor, else a list row, else the switch beside it.</summary>
+        /// <summary>A label's text on one line, or null when it shows none.</summary>
+        static string LabelText(Label label)
+        {
+            var text = label.FormattedText?.ToString() ?? label.Text;
+            return string.IsNullOrWhiteSpace(text) ? null : text.Trim().Replace("\r", "").Replace("\n", " / ");
+        }
+
+        /// <summary>An element's children in reading order: a grid's by row, then column.</summary>
+        static List<Element> Children(Element element)
+        {
+            IEnumerable<Element> children = ((IElementController)element).LogicalChildren;
+            if (element is Grid)
+                children = children.OrderBy(c => Grid.GetRow((BindableObject)c)).ThenBy(c => Grid.GetColumn((BindableObject)c));
+            return children.ToList();
+        }
+
+        /// <summary>A tap on a view: the nearest tap gesture on it or an ancestor, else the switch beside it.</summary>
         Action TapFor(View view)
         {
             for (Element e = view; e != null && !(e is Page); e = e.Parent)
@@ -349,12 +345,6 @@ namespace AndroidHost
                     var gesture = v.GestureRecognizers.OfType<TapGestureRecognizer>().FirstOrDefault();
                     if (gesture != null)
                         return () => gesture.SendTapped(v);
-                }
-                if (e is Cell cell && cell.Parent is ListView list)
-                {
-                    var row = Platform.ListCells(list).FirstOrDefault(r => r.cell == cell);
-                    if (row.cell != null)
-                        return () => list.NotifyRowTapped(row.group, row.index, cell);
                 }
             }
             if (view.Parent is Layout<View> layout)
@@ -409,15 +399,12 @@ namespace AndroidHost
                 yield break;
             if (element is Label label)
             {
-                var text = label.FormattedText?.ToString() ?? label.Text;
-                if (!string.IsNullOrWhiteSpace(text))
-                    yield return text.Trim().Replace("\r", "").Replace("\n", " / ");
+                var text = LabelText(label);
+                if (text != null)
+                    yield return text;
                 yield break;
             }
-            IEnumerable<Element> children = ((IElementController)element).LogicalChildren;
-            if (element is Grid)
-                children = children.OrderBy(c => Grid.GetRow((BindableObject)c)).ThenBy(c => Grid.GetColumn((BindableObject)c));
-            foreach (var child in children.ToList())
+            foreach (var child in Children(element))
                 foreach (var text in Texts(child))
                     yield return text;
         }
