@@ -174,8 +174,6 @@ namespace Android.Content
 
         public string PackageName => (string)Android.App.ActivityThread.Manifest.Root.Attribute("package");
 
-        public Context ApplicationContext => Android.App.Application.Context;
-
         public void StartActivity(Type type) => Android.App.ActivityThread.StartActivity(type);
     }
 

@@ -12,11 +12,8 @@ namespace Xamarin.Forms.Maps.Android
 {
     public static class FormsMaps
     {
-        public static bool IsInitialized { get; private set; }
-
         public static void Init(Context context, Bundle bundle)
         {
-            IsInitialized = true;
         }
     }
 
@@ -25,8 +22,6 @@ namespace Xamarin.Forms.Maps.Android
         protected GoogleMap NativeMap;
 
         public MapRenderer(Context context) : base(context) { }
-
-        protected Map Map => Element;
 
         void IOnMapReadyCallback.OnMapReady(GoogleMap map)
         {

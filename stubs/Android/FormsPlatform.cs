@@ -35,14 +35,11 @@ namespace Xamarin.Forms.Platform.Android
     {
         public static bool IsInitialized { get; private set; }
 
-        public static Context Context { get; private set; }
-
         /// <summary>Links the app asked to open (Device.OpenUri / Launcher), in order; the host shows and clears them.</summary>
         public static readonly List<string> OpenedUris = new List<string>();
 
         public static void Init(Context activity, Bundle bundle)
         {
-            Context = activity;
             if (IsInitialized)
                 return;
             // Load the app's referenced assemblies so the attribute scans below see them.
@@ -111,8 +108,6 @@ namespace Xamarin.Forms.Platform.Android
                 case NamedSize.Default:
                     if (typeof(Label).IsAssignableFrom(targetElementType) || typeof(Button).IsAssignableFrom(targetElementType))
                         return 14;
-                    if (typeof(Entry).IsAssignableFrom(targetElementType) || typeof(Editor).IsAssignableFrom(targetElementType))
-                        return 18;
                     return 18;
                 case NamedSize.Micro: return 10;
                 case NamedSize.Small: return 14;

@@ -17,7 +17,6 @@ namespace Android.Gms.Maps
     public sealed class UiSettings : Java.Lang.Object
     {
         public bool RotateGesturesEnabled { get; set; } = true;
-        public bool ZoomControlsEnabled { get; set; } = true;
     }
 
     public sealed class CameraUpdate : Java.Lang.Object
@@ -74,7 +73,6 @@ namespace Android.Gms.Maps
             public Marker Marker { get; }
         }
 
-        public const int ReasonGesture = 1;
         public const int ReasonDeveloperAnimation = 3;
 
         IOnMarkerClickListener _markerClick;
@@ -120,9 +118,6 @@ namespace Android.Gms.Maps
         }
 
         public void MoveCamera(CameraUpdate update) => Move(update, ReasonDeveloperAnimation);
-
-        /// <summary>The user drags or zooms the map.</summary>
-        public void MoveCameraByGesture(CameraUpdate update) => Move(update, ReasonGesture);
 
         void Move(CameraUpdate update, int reason)
         {

@@ -45,12 +45,6 @@ namespace Java.Util
             }
         }
 
-        public string Language => _tag.Split('-')[0];
-
-        public string Country => _tag.Contains('-') ? _tag.Substring(_tag.IndexOf('-') + 1) : string.Empty;
-
         public string ToLanguageTag() => _tag;
-
-        public override string ToString() => _tag.Replace('-', '_');
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for Android.OS.Looper / Handler: the app's main thread with its message loop.
+// Stand-in for Android.OS.Looper: the app's main thread with its message loop.
 // One thread takes posted actions one at a time; a SynchronizationContext on that thread brings awaits back to it.
 // Idle handlers (as MessageQueue.IdleHandler) run when the queue has drained.
 using System;
@@ -20,8 +20,6 @@ namespace Android.OS
         long _lastWork = System.Environment.TickCount64;
 
         public static Looper MainLooper => Main;
-
-        public Thread Thread => _thread;
 
         public bool IsCurrentThread => Thread.CurrentThread == _thread;
 
@@ -144,21 +142,5 @@ namespace Android.OS
         }
 
         public override SynchronizationContext CreateCopy() => this;
-    }
-
-    public class Handler : Java.Lang.Object
-    {
-        readonly Looper _looper;
-
-        public Handler(Looper looper)
-        {
-            _looper = looper;
-        }
-
-        public bool Post(Action action)
-        {
-            _looper.Post(action);
-            return true;
-        }
     }
 }

@@ -20,12 +20,9 @@ namespace Xamarin.Forms.Maps
         public bool Equals(Position other) => Latitude.Equals(other.Latitude) && Longitude.Equals(other.Longitude);
         public override bool Equals(object obj) => obj is Position other && Equals(other);
         public override int GetHashCode() => HashCode.Combine(Latitude, Longitude);
-        public static bool operator ==(Position left, Position right) => left.Equals(right);
-        public static bool operator !=(Position left, Position right) => !left.Equals(right);
-        public override string ToString() => FormattableString.Invariant($"{Latitude},{Longitude}");
     }
 
-    public struct Distance : IEquatable<Distance>
+    public struct Distance
     {
         const double MetersPerKilometer = 1000.0;
 
@@ -37,14 +34,7 @@ namespace Xamarin.Forms.Maps
         public double Meters { get; }
         public double Kilometers => Meters / MetersPerKilometer;
 
-        public static Distance FromMeters(double meters) => new Distance(meters);
         public static Distance FromKilometers(double kilometers) => new Distance(kilometers * MetersPerKilometer);
-
-        public bool Equals(Distance other) => Meters.Equals(other.Meters);
-        public override bool Equals(object obj) => obj is Distance other && Equals(other);
-        public override int GetHashCode() => Meters.GetHashCode();
-        public static bool operator ==(Distance left, Distance right) => left.Equals(right);
-        public static bool operator !=(Distance left, Distance right) => !left.Equals(right);
     }
 
     public sealed class MapSpan
@@ -68,14 +58,6 @@ namespace Xamarin.Forms.Maps
             double longitudeDegrees = latitudeDegrees / Math.Cos(center.Latitude * Math.PI / 180.0);
             return new MapSpan(center, latitudeDegrees, longitudeDegrees);
         }
-
-        public override bool Equals(object obj) =>
-            obj is MapSpan other
-            && Center.Equals(other.Center)
-            && LatitudeDegrees.Equals(other.LatitudeDegrees)
-            && LongitudeDegrees.Equals(other.LongitudeDegrees);
-
-        public override int GetHashCode() => HashCode.Combine(Center, LatitudeDegrees, LongitudeDegrees);
     }
 
     public class Pin
@@ -87,14 +69,7 @@ namespace Xamarin.Forms.Maps
 
     public class Map : View
     {
-        public static readonly BindableProperty MoveToLastRegionOnLayoutChangeProperty =
-            BindableProperty.Create(nameof(MoveToLastRegionOnLayoutChange), typeof(bool), typeof(Map), true);
-
         readonly ObservableCollection<Pin> _pins = new ObservableCollection<Pin>();
-
-        public Map()
-        {
-        }
 
         public Map(MapSpan region)
         {
@@ -103,11 +78,7 @@ namespace Xamarin.Forms.Maps
 
         public IList<Pin> Pins => _pins;
 
-        public bool MoveToLastRegionOnLayoutChange
-        {
-            get => (bool)GetValue(MoveToLastRegionOnLayoutChangeProperty);
-            set => SetValue(MoveToLastRegionOnLayoutChangeProperty, value);
-        }
+        public bool MoveToLastRegionOnLayoutChange { get; set; } = true;
 
         public MapSpan VisibleRegion { get; private set; }
 
