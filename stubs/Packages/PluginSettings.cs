@@ -40,9 +40,11 @@ namespace Plugin.Settings
     {
         public const string FileVariable = "PLUGIN_SETTINGS_FILE";
 
+        static readonly JsonSerializerOptions WriteOptions = new JsonSerializerOptions { WriteIndented = true };
+
         readonly object _gate = new object();
-        string _path;
-        Dictionary<string, JsonElement> _values;
+        readonly string _path = ResolvePath();
+        readonly Dictionary<string, JsonElement> _values = new Dictionary<string, JsonElement>(StringComparer.Ordinal);
 
         static string ResolvePath()
         {
@@ -55,53 +57,42 @@ namespace Plugin.Settings
             return Path.Combine(folder, "settings.json");
         }
 
-        Dictionary<string, JsonElement> Values
+        /// <summary>Made by CrossSettings on first use, so the file is read then.</summary>
+        public JsonFileSettings()
         {
-            get
+            try
             {
-                if (_values != null)
-                    return _values;
-                _path = ResolvePath();
-                _values = new Dictionary<string, JsonElement>(StringComparer.Ordinal);
-                try
+                if (File.Exists(_path))
                 {
-                    if (File.Exists(_path))
+                    var text = File.ReadAllText(_path);
+                    if (!string.IsNullOrWhiteSpace(text))
                     {
-                        var text = File.ReadAllText(_path);
-                        if (!string.IsNullOrWhiteSpace(text))
+                        using var doc = JsonDocument.Parse(text);
+                        if (doc.RootElement.ValueKind == JsonValueKind.Object)
                         {
-                            using var doc = JsonDocument.Parse(text);
-                            if (doc.RootElement.ValueKind == JsonValueKind.Object)
-                            {
-                                foreach (var p in doc.RootElement.EnumerateObject())
-                                    _values[p.Name] = p.Value.Clone();
-                            }
+                            foreach (var p in doc.RootElement.EnumerateObject())
+                                _values[p.Name] = p.Value.Clone();
                         }
                     }
                 }
-                catch (Exception ex) when (ex is IOException || ex is JsonException || ex is UnauthorizedAccessException)
-                {
-                    // an unreadable or broken file counts as empty; the next write replaces it
-                }
-                return _values;
+            }
+            catch (Exception ex) when (ex is IOException || ex is JsonException || ex is UnauthorizedAccessException)
+            {
+                // an unreadable or broken file counts as empty; the next write replaces it
             }
         }
 
-        bool TryGet(string key, out JsonElement value)
-        {
-            return Values.TryGetValue(key, out value);
-        }
+        bool TryGet(string key, out JsonElement value) => _values.TryGetValue(key, out value);
 
-        bool Set(string key, JsonElement value)
+        bool Set<T>(string key, T value)
         {
-            var values = Values;
-            values[key] = value;
+            _values[key] = JsonSerializer.SerializeToElement(value);
             try
             {
                 var dir = Path.GetDirectoryName(Path.GetFullPath(_path));
                 if (!string.IsNullOrEmpty(dir))
                     Directory.CreateDirectory(dir);
-                var json = JsonSerializer.Serialize(values, new JsonSerializerOptions { WriteIndented = true });
+                var json = JsonSerializer.Serialize(_values, WriteOptions);
                 var tmp = _path + ".tmp";
                 File.WriteAllText(tmp, json);
                 File.Move(tmp, _path, overwrite: true);
@@ -174,26 +165,24 @@ namespace Plugin.Settings
 
         public bool AddOrUpdateValue(string key, string value, string fileName = null)
         {
-            lock (_gate) return Set(key, JsonSerializer.SerializeToElement(value));
+            lock (_gate) return Set(key, value);
         }
 
         public bool AddOrUpdateValue(string key, bool value, string fileName = null)
         {
-            lock (_gate) return Set(key, JsonSerializer.SerializeToElement(value));
+            lock (_gate) return Set(key, value);
         }
 
         public bool AddOrUpdateValue(string key, int value, string fileName = null)
         {
-            lock (_gate) return Set(key, JsonSerializer.SerializeToElement(value));
+            lock (_gate) return Set(key, value);
         }
 
         public bool AddOrUpdateValue(string key, double value, string fileName = null)
         {
             // JSON has no NaN/Infinity: keep those as invariant strings, which GetValueOrDefault(double) reads back
             lock (_gate)
-                return Set(key, double.IsFinite(value)
-                    ? JsonSerializer.SerializeToElement(value)
-                    : JsonSerializer.SerializeToElement(value.ToString("R", CultureInfo.InvariantCulture)));
+                return double.IsFinite(value) ? Set(key, value) : Set(key, value.ToString("R", CultureInfo.InvariantCulture));
         }
     }
 }
