@@ -7,39 +7,22 @@ using MightyLittleGeodesy.Classes;
 
 namespace MightyLittleGeodesy.Classes
 {
-    public class GaussKreuger
+    /// <summary>The SWEREF 99 TM projection: GRS80, central meridian 15°, scale 0.9996, FN 0, FE 500000.</summary>
+    public static class GaussKreuger
     {
-        // GRS80
-        public const double Sweref99SemiMajorAxis = 6378137.0;
-        public const double Sweref99Flattening = 1.0 / 298.257222101;
-
-        readonly double _axis;
-        readonly double _flattening;
-        readonly double _centralMeridian;
-        readonly double _scale;
-        readonly double _falseNorthing;
-        readonly double _falseEasting;
-
-        public GaussKreuger(double axis, double flattening, double centralMeridian, double scale, double falseNorthing, double falseEasting)
-        {
-            _axis = axis;
-            _flattening = flattening;
-            _centralMeridian = centralMeridian;
-            _scale = scale;
-            _falseNorthing = falseNorthing;
-            _falseEasting = falseEasting;
-        }
-
-        /// <summary>SWEREF 99 TM: GRS80, central meridian 15°, scale 0.9996, FN 0, FE 500000.</summary>
-        public static GaussKreuger Sweref99TM() =>
-            new GaussKreuger(Sweref99SemiMajorAxis, Sweref99Flattening, 15.0, 0.9996, 0.0, 500000.0);
+        const double Axis = 6378137.0;
+        const double Flattening = 1.0 / 298.257222101;
+        const double CentralMeridian = 15.0;
+        const double Scale = 0.9996;
+        const double FalseNorthing = 0.0;
+        const double FalseEasting = 500000.0;
 
         /// <summary>Geodetic latitude/longitude (degrees) to grid; returns { northing (x), easting (y) } in metres.</summary>
-        public double[] geodetic_to_grid(double latitude, double longitude)
+        public static double[] geodetic_to_grid(double latitude, double longitude)
         {
-            double e2 = _flattening * (2.0 - _flattening);
-            double n = _flattening / (2.0 - _flattening);
-            double aRoof = _axis / (1.0 + n) * (1.0 + n * n / 4.0 + n * n * n * n / 64.0);
+            double e2 = Flattening * (2.0 - Flattening);
+            double n = Flattening / (2.0 - Flattening);
+            double aRoof = Axis / (1.0 + n) * (1.0 + n * n / 4.0 + n * n * n * n / 64.0);
 
             double A = e2;
             double B = (5.0 * e2 * e2 - e2 * e2 * e2) / 6.0;
@@ -54,7 +37,7 @@ namespace MightyLittleGeodesy.Classes
             double degToRad = Math.PI / 180.0;
             double phi = latitude * degToRad;
             double lambda = longitude * degToRad;
-            double lambdaZero = _centralMeridian * degToRad;
+            double lambdaZero = CentralMeridian * degToRad;
 
             double sinPhi = Math.Sin(phi);
             double sin2 = sinPhi * sinPhi;
@@ -63,16 +46,16 @@ namespace MightyLittleGeodesy.Classes
             double xiPrim = Math.Atan(Math.Tan(phiStar) / Math.Cos(deltaLambda));
             double etaPrim = Math.Atanh(Math.Cos(phiStar) * Math.Sin(deltaLambda));
 
-            double x = _scale * aRoof * (xiPrim
+            double x = Scale * aRoof * (xiPrim
                 + beta1 * Math.Sin(2.0 * xiPrim) * Math.Cosh(2.0 * etaPrim)
                 + beta2 * Math.Sin(4.0 * xiPrim) * Math.Cosh(4.0 * etaPrim)
                 + beta3 * Math.Sin(6.0 * xiPrim) * Math.Cosh(6.0 * etaPrim)
-                + beta4 * Math.Sin(8.0 * xiPrim) * Math.Cosh(8.0 * etaPrim)) + _falseNorthing;
-            double y = _scale * aRoof * (etaPrim
+                + beta4 * Math.Sin(8.0 * xiPrim) * Math.Cosh(8.0 * etaPrim)) + FalseNorthing;
+            double y = Scale * aRoof * (etaPrim
                 + beta1 * Math.Cos(2.0 * xiPrim) * Math.Sinh(2.0 * etaPrim)
                 + beta2 * Math.Cos(4.0 * xiPrim) * Math.Sinh(4.0 * etaPrim)
                 + beta3 * Math.Cos(6.0 * xiPrim) * Math.Sinh(6.0 * etaPrim)
-                + beta4 * Math.Cos(8.0 * xiPrim) * Math.Sinh(8.0 * etaPrim)) + _falseEasting;
+                + beta4 * Math.Cos(8.0 * xiPrim) * Math.Sinh(8.0 * etaPrim)) + FalseEasting;
 
             return new[] { x, y };
         }
@@ -102,13 +85,10 @@ namespace MightyLittleGeodesy.Positions
 
         public SWEREF99Position(WGS84Position position, SWEREFProjection projection)
         {
-            Projection = projection;
-            double[] grid = GaussKreuger.Sweref99TM().geodetic_to_grid(position.Latitude, position.Longitude);
+            double[] grid = GaussKreuger.geodetic_to_grid(position.Latitude, position.Longitude);
             Latitude = grid[0];
             Longitude = grid[1];
         }
-
-        public SWEREFProjection Projection { get; }
 
         /// <summary>Northing in metres.</summary>
         public double Latitude { get; }
