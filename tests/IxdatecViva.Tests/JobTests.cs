@@ -155,6 +155,9 @@ namespace IxdatecViva.Tests
 
             phone = new Phone(file);
             Assert.Contains("Landsort", phone.Do("menu", "tap Favoriter"));
+            // A second tap on the same page takes the first one back.
+            phone.Do("tap Landsort", "tap Ta bort som favorit", "tap Lägg till som favorit");
+            Assert.Contains("- Landsort", phone.Do("back"));
             phone.Do("tap Landsort");
             Assert.Contains("[toolbar: Lägg till som favorit]", phone.Do("tap Ta bort som favorit"));
             Assert.Equal("== = Favoriter ==", phone.Do("back").Trim());

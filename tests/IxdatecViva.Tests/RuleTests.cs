@@ -115,6 +115,73 @@ namespace IxdatecViva.Tests
             Assert.Equal(restored, viewModel.SelectedParameterType);
         }
 
+        [Fact]
+        public void PinsDrawnAtOnceAfterAReferenceChangeAreStyledForIt()
+        {
+            ViVaSettings.SelectedParameterType = (int)ParameterType.WaterLevel;
+            ViVaSettings.IsMVY = false;
+            var map = new MapViewModel(new StationService(new InstantClient()), new WeatherService(_restClient), new DialogService()) { RemovePins = () => { } };
+            bool? storedWhenDrawn = null;
+            map.ShowPins = stations => storedWhenDrawn = ViVaSettings.IsMVY;
+
+            map.IsMVY = true;
+
+            Assert.True(storedWhenDrawn);
+        }
+
+        [Fact]
+        public async Task AFailedFetchLeavesThePagesUsable()
+        {
+            var service = new FailingStationService();
+
+            ApplicationData.Instance.Stations = null;
+            Assert.False(new StationsViewModel(service).IsBusy);
+
+            ViVaSettings.SelectedParameterType = (int)ParameterType.WaterLevel;
+            ViVaSettings.IsMVY = false;
+            var map = new MapViewModel(service, new WeatherService(_restClient), new DialogService()) { RemovePins = () => { } };
+            map.IsMVY = true;
+            Assert.False(map.IsBusy);
+
+            var station = new StationOverviewViewModel(service, null);
+            await station.Initialize(5);
+            station.Update.Execute(null);
+            Assert.True(station.Update.CanExecute(null));
+        }
+
+        /// <summary>A station service whose fetches fail, but for the first station page.</summary>
+        private sealed class FailingStationService : IStationService
+        {
+            private bool _answered;
+
+            public Task<StationDetails> Get(int id, bool isMVY = false)
+            {
+                if (_answered) throw new InvalidOperationException("fetch failed");
+                _answered = true;
+                return Task.FromResult(new StationDetails { Id = id, StationName = "Landsort" });
+            }
+
+            public Task<List<ViVaStation>> GetAll() => throw new InvalidOperationException("fetch failed");
+            public Task<List<Station>> GetAllOfTypeForMapOverlay(ParameterType parameterType, bool isMVY) => throw new InvalidOperationException("fetch failed");
+            public bool IsFavorite(int id) => false;
+            public void AddFavorite(int id) => throw new NotSupportedException();
+            public void RemoveFavorite(int id) => throw new NotSupportedException();
+            public Task<List<WindStation>> GetAllWithWind(WindType windType = WindType.AverageWind) => throw new NotSupportedException();
+            public Task<List<ViVaStation>> GetFavorites() => throw new NotSupportedException();
+            public Task<List<History>> GetHistory(int id, string sensorName, bool isMVY = false) => throw new NotSupportedException();
+        }
+
+        /// <summary>A service that answers at once, with no data.</summary>
+        private sealed class InstantClient : IRestClient
+        {
+            public event EventHandler ConnectionFailed { add { } remove { } }
+            public event EventHandler SeaWeatherResponeFailed { add { } remove { } }
+
+            public Task<T> Get<T>(string url) => Task.FromResult(default(T));
+
+            public Task<string> GetSeaWheater(string url) => Task.FromResult<string>(null);
+        }
+
         private sealed class ForecastClient : IRestClient
         {
             private readonly IEnumerable<DateTime> _times;

@@ -123,9 +123,15 @@ namespace IxdatecViva.Tests
             var failed = new SemaphoreSlim(0);
             _restClient.ConnectionFailed += (s, e) => failed.Release();
             var service = new StationService(_restClient);
+            ApplicationData.Instance.Stations = await service.GetAll();
             _server.Stop();
             try
             {
+                // With the station list cached, each station is there but not OK.
+                Assert.Equal(6, (await service.GetAllWithWind()).Count(x => !x.IsOk));
+                var empty = await service.Get(5);
+                Assert.Equal((5, (string)null), (empty.Id, empty.StationName));
+                Assert.Null((await service.Get(5)).StationName);
                 Assert.Empty(await service.GetAll());
                 Assert.Empty(await service.GetAllOfTypeForMapOverlay(ParameterType.AverageWind, false));
                 Assert.True(await failed.WaitAsync(5000));
@@ -134,6 +140,9 @@ namespace IxdatecViva.Tests
             {
                 _server.Start();
             }
+
+            // Once the service is back, the station is found again.
+            Assert.Equal("Landsort", (await service.Get(5)).StationName);
         }
     }
 }

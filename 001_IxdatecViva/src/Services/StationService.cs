@@ -112,7 +112,7 @@ namespace Ixdatec.Viva.Services
                     item.Id = stationInfo.ID;
                     // Quality is compared after lowercasing, so "OK" and "ok" both count. A
                     // missing sample gives false.
-                    item.IsOk = parameter?.Quality.ToLower() == "ok";
+                    item.IsOk = parameter?.Quality?.ToLower() == "ok";
                     item.Latitude = stationInfo.Lat;
                     item.Longitude = stationInfo.Lon;
                     item.StationName = stationInfo.Name;
@@ -130,7 +130,7 @@ namespace Ixdatec.Viva.Services
             }
             else
             {
-                ApplicationData.Instance.Stations?.Clear();
+                ApplicationData.Instance.Stations = null;
             }
 
             return result;
@@ -161,11 +161,11 @@ namespace Ixdatec.Viva.Services
             {
                 // At most one sample per station is expected. SingleOrDefault throws if the
                 // response holds two for the same station.
-                var parameter = windstations.GetManyStationsOneParameterResult.SampleList.SingleOrDefault(x => x.StationID == stationInfo.ID);
+                var parameter = windstations?.GetManyStationsOneParameterResult.SampleList.SingleOrDefault(x => x.StationID == stationInfo.ID);
                 var item = new Models.WindStation
                 {
                     Id = stationInfo.ID,
-                    IsOk = parameter?.Quality.ToLower() == "ok",
+                    IsOk = parameter?.Quality?.ToLower() == "ok",
                     Latitude = stationInfo.Lat,
                     Longitude = stationInfo.Lon,
                     StationName = stationInfo.Name,
@@ -189,7 +189,7 @@ namespace Ixdatec.Viva.Services
             var url = string.Format(this.baseUrl + "vivastation/{0}?isMVY={1}", id, isMVY);
             var singleStation = await _restClient.Get<SingleStationResult>(url);
             var stations = ApplicationData.Instance.Stations ?? await this.GetAll();
-            var result = new StationDetails();
+            var result = new StationDetails { Id = id };
             if (stations?.Count() > 0 && singleStation != null)
             {
                 var thisStation = stations.FirstOrDefault(x => x.ID == id);
@@ -312,12 +312,12 @@ namespace Ixdatec.Viva.Services
                         var details = new StreamDetails
                         {
                             Heading = sample != null ? sample.Heading : 0,
-                            IsOk = sample?.Quality.ToLower() == "ok",
+                            IsOk = sample?.Quality?.ToLower() == "ok",
                             SensorName = sample.Name,
                             Unit = sample.Unit,
                             Updated = sample != null ? sample.Updated : DateTime.MinValue,
                             StreamStrength = sample != null && !string.IsNullOrEmpty(sample.Value) ? this.ParseWindStrength(sample.Value) : 0,
-                            Value = sample != null ? sample.Value.Replace(',', '.') : string.Empty
+                            Value = sample?.Value?.Replace(',', '.') ?? string.Empty
                         };
 
                         result.Stream.StreamDetails.Add(details);
@@ -336,12 +336,12 @@ namespace Ixdatec.Viva.Services
                         var details = new WaveDetails
                         {
                             Heading = sample != null ? sample.Heading : 0,
-                            IsOk = sample?.Quality.ToLower() == "ok",
+                            IsOk = sample?.Quality?.ToLower() == "ok",
                             SensorName = sample.Name,
                             Unit = sample.Unit,
                             Updated = sample != null ? sample.Updated : DateTime.MinValue,
                             WaveStrength = sample != null && !string.IsNullOrEmpty(sample.Value) ? this.ParseWindStrength(sample.Value) : 0,
-                            Value = sample != null ? sample.Value.Replace(',', '.') : string.Empty
+                            Value = sample?.Value?.Replace(',', '.') ?? string.Empty
                         };
 
                         result.Wave.WaveDetails.Add(details);
@@ -376,7 +376,7 @@ namespace Ixdatec.Viva.Services
             }
             else
             {
-                ApplicationData.Instance.Stations?.Clear();
+                ApplicationData.Instance.Stations = null;
             }
 
             return result;
@@ -420,8 +420,8 @@ namespace Ixdatec.Viva.Services
         {
             return new Information<string>
             {
-                IsOk = parameter?.Quality.ToLower() == "ok",
-                Value = parameter.Value.Replace(',', '.'),
+                IsOk = parameter?.Quality?.ToLower() == "ok",
+                Value = parameter.Value?.Replace(',', '.') ?? string.Empty,
                 Unit = parameter.Unit,
                 SensorName = parameter.Name,
                 Updated = parameter.Updated

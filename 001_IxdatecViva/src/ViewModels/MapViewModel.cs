@@ -225,25 +225,31 @@ namespace Ixdatec.Viva.ViewModels
         /// </summary>
         async Task ReloadStations()
         {
-            IsBusy = true;
-            var stationsTask = _stationService.GetAllOfTypeForMapOverlay(SelectedParameterType, IsMVY);
+            try
+            {
+                IsBusy = true;
+                var stationsTask = _stationService.GetAllOfTypeForMapOverlay(SelectedParameterType, IsMVY);
 
-            var stations = await stationsTask;
+                var stations = await stationsTask;
 
-            if (SelectedParameterType == ParameterType.WaterLevel)
-            {
-                WaterLevelRef = IsMVY ? $"Ref: {Strings.MeanSeaLevel}" : "Ref: RH2000";
+                if (SelectedParameterType == ParameterType.WaterLevel)
+                {
+                    WaterLevelRef = IsMVY ? $"Ref: {Strings.MeanSeaLevel}" : "Ref: RH2000";
+                }
+                else
+                {
+                    WaterLevelRef = string.Empty;
+                }
+                ShowPins(stations);
+                if (HasSeaWeather && ShowWeatherOnMap && ApplicationData.Instance.SeaWeatherList != null && ApplicationData.Instance.SeaWeatherList.Count > 0)
+                {
+                    ShowWeatherPins(ApplicationData.Instance.SeaWeatherList);
+                }
             }
-            else
+            finally
             {
-                WaterLevelRef = string.Empty;
+                IsBusy = false;
             }
-            ShowPins(stations);
-            if (HasSeaWeather && ShowWeatherOnMap && ApplicationData.Instance.SeaWeatherList != null && ApplicationData.Instance.SeaWeatherList.Count > 0)
-            {
-                ShowWeatherPins(ApplicationData.Instance.SeaWeatherList);
-            }
-            IsBusy = false;
         }
 
         public RelayCommand<int> ShowOverview { get; }
@@ -404,18 +410,19 @@ namespace Ixdatec.Viva.ViewModels
                 if (value == _isMVY) return;
                 //only reload if another value then current
                 _isMVY = value;
+                // Stored before the reload, because ShowPins styles the pins from the stored value.
+                ViVaSettings.IsMVY = value;
                 // Only the water-level parameter depends on this reference, so only then are
                 // stations reloaded. The reload is skipped while busy because Initialize reads the
                 // value itself.
                 if (!IsBusy && SelectedParameterType == ParameterType.WaterLevel)
                 {
                     RemovePins();
-                    // Fire-and-forget: the setter returns before the pins are redrawn, and reload
-                    // errors are dropped.
+                    // Fire-and-forget: the setter usually returns before the pins are redrawn, and
+                    // reload errors are dropped.
                     ReloadStations().SafeFireAndForget((ex) => { });
                 }
                 RaisePropertyChanged();
-                ViVaSettings.IsMVY = value;
             }
         }
 

@@ -139,8 +139,8 @@ namespace Ixdatec.Viva.ViewModels
             {
                 if (_update == null)
                 {
-                    // The finally block clears working even when Initialize throws, so Update is
-                    // not left disabled.
+                    // The finally block clears working and IsBusy even when Initialize throws, so
+                    // Update is not left disabled.
                     _update = new RelayCommand(async () =>
                     {
                         try
@@ -151,8 +151,12 @@ namespace Ixdatec.Viva.ViewModels
                             // the cache.
                             await Initialize(Station.Id, true);
                         }
+                        catch (Exception)
+                        {
+                        }
                         finally
                         {
+                            IsBusy = false;
                             working = false;
                         }
                     }, () => !working && !IsBusy);

@@ -133,8 +133,8 @@ namespace Ixdatec.Viva.ViewModels
             {
                 if (_update == null)
                 {
-                    // The finally block clears working even if Initialize throws, so Update
-                    // becomes available again.
+                    // The finally block clears working and IsBusy even if Initialize throws, so
+                    // Update becomes available again.
                     _update = new RelayCommand(async () =>
                     {
                         try
@@ -143,8 +143,12 @@ namespace Ixdatec.Viva.ViewModels
 
                             await Initialize(Station.Id);
                         }
+                        catch (Exception)
+                        {
+                        }
                         finally
                         {
+                            IsBusy = false;
                             working = false;
                         }
                     }, () => !working && !IsBusy);
@@ -234,6 +238,7 @@ namespace Ixdatec.Viva.ViewModels
                     {
                         _stationService.AddFavorite(Station.Id);
                     }
+                    IsFavorite = !IsFavorite;
                 }, false);
             }
         }

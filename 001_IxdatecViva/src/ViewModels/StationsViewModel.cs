@@ -32,30 +32,35 @@ namespace Ixdatec.Viva.ViewModels
         {
             IsBusy = true;
 
-            // Gets the station from the set instance or API
-            List<ViVaStation> stations = ApplicationData.Instance.Stations ?? (await _stationService.GetAll());
-            _station = stations;
-
-            // Iterate and extract first letter of station name
-            foreach (ViVaStation station in _station.OrderBy(x => x.Name).ToList())
+            try
             {
-                // A null or empty Name throws here. Upper-casing puts "a" and "A" in the same
-                // group.
-                string firstLetter = station.Name.Substring(0, 1).ToUpper();
-                // A group is added only when none matches, so SingleOrDefault never finds two.
-                ListGroup<ViVaStation> group = Stations.SingleOrDefault(x => x.ShortTitle == firstLetter);
+                // Gets the station from the set instance or API
+                List<ViVaStation> stations = ApplicationData.Instance.Stations ?? (await _stationService.GetAll());
+                _station = stations;
 
-                // It it's not catalogued we need to create the group first
-                if (group == null)
+                // Iterate and extract first letter of station name
+                foreach (ViVaStation station in _station.OrderBy(x => x.Name).ToList())
                 {
-                    group = new ListGroup<ViVaStation> { ShortTitle = firstLetter, Title = firstLetter };
-                    Stations.Add(group);
+                    // A null or empty Name throws here. Upper-casing puts "a" and "A" in the same
+                    // group.
+                    string firstLetter = station.Name.Substring(0, 1).ToUpper();
+                    // A group is added only when none matches, so SingleOrDefault never finds two.
+                    ListGroup<ViVaStation> group = Stations.SingleOrDefault(x => x.ShortTitle == firstLetter);
+
+                    // It it's not catalogued we need to create the group first
+                    if (group == null)
+                    {
+                        group = new ListGroup<ViVaStation> { ShortTitle = firstLetter, Title = firstLetter };
+                        Stations.Add(group);
+                    }
+
+                    group.Add(station);
                 }
-
-                group.Add(station);
             }
-
-            IsBusy = false;
+            finally
+            {
+                IsBusy = false;
+            }
         }
 
         public ViVaStation SelectedStation

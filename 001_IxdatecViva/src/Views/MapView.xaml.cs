@@ -328,7 +328,7 @@ namespace Ixdatec.Viva.Views
                     _extendedMap.Pins.Add( pin );
 
                 if ( _extendedMap.CustomPins.Any( p => p.Id == customPin.Id ) )
-                    _extendedMap.CustomPins.Remove( customPin );
+                    _extendedMap.CustomPins.Remove( _extendedMap.CustomPins.First( p => p.Id == customPin.Id ) );
 
                 _extendedMap.CustomPins.Add( customPin );
             }
@@ -337,10 +337,7 @@ namespace Ixdatec.Viva.Views
         private void ShowPins( List<Station> stations )
         {
             // Ensure that selected parameter is rendered last (on top of the others).
-            stations = stations.OrderByDescending( x => !( x.ParameterType != ParameterType.AverageWind &&
-                x.ParameterType != ParameterType.WindGusts &&
-                x.ParameterType != ParameterType.WaterLevel ) || x.ParameterType == ParameterType.WaterTemperature
-            ).ToList();
+            stations = stations.OrderByDescending( x => x.ParameterType != _viewModel.SelectedParameterType ).ToList();
 
             foreach ( var station in stations )
             {

@@ -101,13 +101,16 @@ namespace Ixdatec.Viva.Views
         /// <summary>
         /// Splits decimal degrees into whole degrees, minutes and rounded seconds. Example: 57.7089
         /// gives deg 57, 60 * 0.7089 = 42.534 so min 42, 60 * 0.534 = 32.04 so sec 32, giving
-        /// "57°42'32".
+        /// "57°42'32". Seconds that round up to 60 carry into the minutes, and 60 minutes into the
+        /// degrees.
         /// </summary>
         private string DegDecToDegMin(double f)
         {
             var deg = (int)Math.Floor(f);
             var min = (int)Math.Floor(60 * (f - deg));
             var sec = (int)Math.Round(60 * (60 * (f - deg) - min));
+            if (sec == 60) { sec = 0; min++; }
+            if (min == 60) { min = 0; deg++; }
             return deg.ToString() + "°" + min.ToString() + "'" + sec.ToString();
         }
 
