@@ -238,6 +238,7 @@ namespace Ixdatec.Viva.Droid.Renderers {
 
             if (e.OldElement != null) {
                 _nativeMap.InfoWindowClick -= OnInfoWindowClick;
+                ((ExtendedMap)e.OldElement).CustomPins.CollectionChanged -= CustomPins_CollectionChanged;
             }
             if (e.NewElement != null) {
                 _customMap = (ExtendedMap)e.NewElement;
