@@ -131,6 +131,7 @@ namespace IxdatecViva.Tests
                 Assert.Equal(6, (await service.GetAllWithWind()).Count(x => !x.IsOk));
                 var empty = await service.Get(5);
                 Assert.Equal((5, (string)null), (empty.Id, empty.StationName));
+                // The failure dropped the cached list, so this one fetches it again, and fails too.
                 Assert.Null((await service.Get(5)).StationName);
                 Assert.Empty(await service.GetAll());
                 Assert.Empty(await service.GetAllOfTypeForMapOverlay(ParameterType.AverageWind, false));

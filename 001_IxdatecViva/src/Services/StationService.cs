@@ -193,7 +193,6 @@ namespace Ixdatec.Viva.Services
             if (stations?.Count() > 0 && singleStation != null)
             {
                 var thisStation = stations.FirstOrDefault(x => x.ID == id);
-                result.Id = id;
                 result.StationName = thisStation.Name;
                 result.Latitude = thisStation.Lat;
                 result.Longitude = thisStation.Lon;
