@@ -83,12 +83,12 @@ namespace AndroidHost
             {
                 for (var dir = new DirectoryInfo(start); dir != null; dir = dir.Parent)
                 {
-                    var candidate = Path.Combine(dir.FullName, "002_IxdatecVivaDroid");
+                    var candidate = Path.Combine(dir.FullName, "IxdatecVivaDroid");
                     if (File.Exists(Path.Combine(candidate, "Properties", "AndroidManifest.xml")))
                         return candidate;
                 }
             }
-            throw new DirectoryNotFoundException("002_IxdatecVivaDroid/Properties/AndroidManifest.xml not found above " + AppContext.BaseDirectory);
+            throw new DirectoryNotFoundException("IxdatecVivaDroid/Properties/AndroidManifest.xml not found above " + AppContext.BaseDirectory);
         }
 
         static void AddEvent(string line)
