@@ -166,8 +166,7 @@ namespace Ixdatec.Viva
 
         void OnThemeChanged(Theme newTheme)
         {
-            var sender = this;
-            _themeChangedEventManager.HandleEvent(sender, newTheme, nameof(ThemeChanged));
+            _themeChangedEventManager.HandleEvent(this, newTheme, nameof(ThemeChanged));
         }
 
         // Method used to save zoomlevel in map

@@ -17,7 +17,6 @@ namespace Ixdatec.Viva.Controls
 		{
 			InitializeComponent();
 			var rh2000Requested = !mvyRequested;
-			var textStil = Strings.StationWaterLevel;
 			BackgroundColor = bg;
 			// Parsed with invariant culture, so "-0.12" is negative and "1,200" reads as 1200; if
 			// parsing fails, icon and rows stay as InitializeComponent left them.
@@ -45,7 +44,7 @@ namespace Ixdatec.Viva.Controls
 				}
 			}
 
-			SensorName.Text = textStil + Environment.NewLine + " [" + unit + "]";
+			SensorName.Text = Strings.StationWaterLevel + Environment.NewLine + " [" + unit + "]";
 			Level.Text = level;
 			Level.FontSize = ViewBase.ValueFontSize;
 			Level.FontAttributes = FontAttributes.Bold;

@@ -17,7 +17,6 @@ namespace Ixdatec.Viva.Controls
 			Value.Text = value;
 			// Shown as "name [unit]"; a null or empty unit still leaves empty brackets.
 			SensorName.Text = $"{sensorName} [{unit}]";
-			Time.Text = updated.ToString("HH:mm:ss");
 
 			// Sizes come from ViewBase: 40 on iOS and 22 elsewhere.
 			Value.FontSize = ViewBase.ValueFontSize;

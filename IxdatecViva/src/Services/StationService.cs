@@ -36,8 +36,7 @@ namespace Ixdatec.Viva.Services
         /// </summary>
         public void AddFavorite(int id)
         {
-            var currentFavorites = ViVaSettings.Favorites;
-            var favorites = FavoritesStringToList(currentFavorites);
+            var favorites = FavoritesStringToList(ViVaSettings.Favorites);
             if (favorites == null) favorites = new List<int>();
             // Duplicates are not checked, so adding the same id twice stores it twice.
             favorites.Add(id);
@@ -387,8 +386,7 @@ namespace Ixdatec.Viva.Services
         public async Task<List<ViVaStation>> GetFavorites()
         {
             var allStations = ApplicationData.Instance.Stations ?? await this.GetAll();
-            var favoritesStr = ViVaSettings.Favorites;
-            var favorites = FavoritesStringToList(favoritesStr);
+            var favorites = FavoritesStringToList(ViVaSettings.Favorites);
             var stations = new List<ViVaStation>();
             if (favorites?.Count() > 0)
             {
@@ -432,8 +430,7 @@ namespace Ixdatec.Viva.Services
         /// </summary>
         public bool IsFavorite(int id)
         {
-            var currentFavorites = ViVaSettings.Favorites;
-            var favorites = FavoritesStringToList(currentFavorites);
+            var favorites = FavoritesStringToList(ViVaSettings.Favorites);
             // No stored favourites means false.
             return favorites?.Contains(id) ?? false;
         }
@@ -443,8 +440,7 @@ namespace Ixdatec.Viva.Services
         /// </summary>
         public void RemoveFavorite(int id)
         {
-            var currentFavorites = ViVaSettings.Favorites;
-            var favorites = FavoritesStringToList(currentFavorites);
+            var favorites = FavoritesStringToList(ViVaSettings.Favorites);
             // When the id is absent, nothing is written back to the settings.
             if (favorites?.Contains(id) != true) return;
             // RemoveAll drops every copy of the id, including duplicates left by AddFavorite.
@@ -472,8 +468,7 @@ namespace Ixdatec.Viva.Services
 
             // The comma is swapped for a dot and the invariant culture is used, so the result does
             // not depend on the device's locale.
-            var result = Double.Parse(match.Value.Replace(',', '.'), CultureInfo.InvariantCulture);
-            return result;
+            return Double.Parse(match.Value.Replace(',', '.'), CultureInfo.InvariantCulture);
         }
 
         private string FavoritesListToString(List<int> input)
@@ -489,8 +484,7 @@ namespace Ixdatec.Viva.Services
             if (string.IsNullOrEmpty(input)) return new List<int>();
             // Favourites are stored as ids separated by ';'. int.Parse throws on any piece that is
             // not a plain integer, including the empty piece left by a trailing ';'.
-            var favoorites = input.Split(';').Select(x => int.Parse(x)).ToList();
-            return favoorites;
+            return input.Split(';').Select(x => int.Parse(x)).ToList();
         }
 
         #endregion

@@ -24,9 +24,7 @@ namespace Ixdatec.Viva.Utils
             var swerefLon2 = swePositionLat2.Longitude.ToString(CultureInfo.InvariantCulture);
 
             // BBOX order is west, south, east, north.
-            var url = $"https://charts.example/MapService/wms.axd/SjkbasFastRasterViewEnkel?SERVICE=WMS&VERSION=1.3.0&REQUEST=GetMap&FORMAT=image%2Fpng&TRANSPARENT=true&Layers=SjkbasFastEnkel&WIDTH=256&HEIGHT=256&CRS=EPSG%3A32633&STYLES=&BBOX={swerefLon2},{swerefLat2},{swerefLon1},{swerefLat1}&WIDTH=256&HEIGHT=256";
-
-            return url;
+            return $"https://charts.example/MapService/wms.axd/SjkbasFastRasterViewEnkel?SERVICE=WMS&VERSION=1.3.0&REQUEST=GetMap&FORMAT=image%2Fpng&TRANSPARENT=true&Layers=SjkbasFastEnkel&WIDTH=256&HEIGHT=256&CRS=EPSG%3A32633&STYLES=&BBOX={swerefLon2},{swerefLat2},{swerefLon1},{swerefLat1}&WIDTH=256&HEIGHT=256";
         }
 
         public static string CreateChartSellerUrl(int x, int y, int z)
@@ -39,8 +37,7 @@ namespace Ixdatec.Viva.Utils
             var wgsLon1 = Lon1.ToString(CultureInfo.InvariantCulture);
             var wgsLon2 = Lon2.ToString(CultureInfo.InvariantCulture);
 
-            var url = $"https://chartcatalog.example/MapService/wms.axd/Sjokort_forsaljare?LAYERS=LOLayerForsaljare&FORMAT=image%2Fpng&TRANSPARENT=true&ISBASELAYER=true&SERVICE=WMS&VERSION=1.1.1&REQUEST=GetMap&STYLES=&SRS=EPSG%3A4326&BBOX={wgsLon2},{wgsLat2},{wgsLon1},{wgsLat1}&WIDTH=256&HEIGHT=256";
-            return url;
+            return $"https://chartcatalog.example/MapService/wms.axd/Sjokort_forsaljare?LAYERS=LOLayerForsaljare&FORMAT=image%2Fpng&TRANSPARENT=true&ISBASELAYER=true&SERVICE=WMS&VERSION=1.1.1&REQUEST=GetMap&STYLES=&SRS=EPSG%3A4326&BBOX={wgsLon2},{wgsLat2},{wgsLon1},{wgsLat1}&WIDTH=256&HEIGHT=256";
         }
 
         /// <summary>

@@ -172,12 +172,8 @@ namespace Ixdatec.Viva.ViewModels
                 {
                     ShowWeatherPins(ApplicationData.Instance.SeaWeatherList);
                 }
-
-                Double zoom = 100.0;
-                var position = new Position(ViVaSettings.LastCoordinateLat, ViVaSettings.LastCoordinateLon);
-                zoom = ViVaSettings.MapZoomLevel;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
             }
             finally
@@ -228,9 +224,7 @@ namespace Ixdatec.Viva.ViewModels
             try
             {
                 IsBusy = true;
-                var stationsTask = _stationService.GetAllOfTypeForMapOverlay(SelectedParameterType, IsMVY);
-
-                var stations = await stationsTask;
+                var stations = await _stationService.GetAllOfTypeForMapOverlay(SelectedParameterType, IsMVY);
 
                 if (SelectedParameterType == ParameterType.WaterLevel)
                 {
@@ -305,7 +299,7 @@ namespace Ixdatec.Viva.ViewModels
                         Working = true;
                         await Initialize();
                     }
-                    catch (Exception ex)
+                    catch (Exception)
                     {
                     }
                     finally
@@ -381,7 +375,7 @@ namespace Ixdatec.Viva.ViewModels
                 position = await locator.GetPositionAsync(TimeSpan.FromSeconds(30), null, false);
 
             }
-            catch (Exception ex)
+            catch (Exception)
             {
             }
 

@@ -17,7 +17,6 @@ namespace Ixdatec.Viva.ViewModels
     {
         readonly IStationService _stationService;
         ObservableCollection<ListGroup<ViVaStation>> _stations = new ObservableCollection<ListGroup<ViVaStation>>();
-        List<ViVaStation> _station;
 
         public StationsViewModel(IStationService stationService)
         {
@@ -36,10 +35,9 @@ namespace Ixdatec.Viva.ViewModels
             {
                 // Gets the station from the set instance or API
                 List<ViVaStation> stations = ApplicationData.Instance.Stations ?? (await _stationService.GetAll());
-                _station = stations;
 
                 // Iterate and extract first letter of station name
-                foreach (ViVaStation station in _station.OrderBy(x => x.Name).ToList())
+                foreach (ViVaStation station in stations.OrderBy(x => x.Name).ToList())
                 {
                     // A null or empty Name throws here. Upper-casing puts "a" and "A" in the same
                     // group.

@@ -149,7 +149,7 @@ namespace Ixdatec.Viva.Views
         {
             // The unit is copied into each tooltip when it is created, while time and value are
             // bound from the data point.
-            var dataTemplate = new DataTemplate(() =>
+            return new DataTemplate(() =>
             {
                 StackLayout parentLayout = new StackLayout()
                 {
@@ -190,8 +190,6 @@ namespace Ixdatec.Viva.Views
 
                 return parentLayout;
             });
-
-            return dataTemplate;
         }
 
         private void SecondaryAxis_ActualRangeChanged(object sender, ActualRangeChangedEventArgs e)

@@ -391,8 +391,7 @@ namespace Ixdatec.Viva.Views
                 if ( station.IsWind )
                 {
                     // Add heading (custom pin rotation).
-                    var stationAsWindstation = (WindStation)station;
-                    customPin.ImageAngle = stationAsWindstation.Heading;
+                    customPin.ImageAngle = ( (WindStation)station ).Heading;
                 }
 
                 if ( Device.RuntimePlatform == Device.iOS )

@@ -12,18 +12,17 @@ namespace Ixdatec.Viva.Views
         {
 			InitializeComponent ();
 
-			var text = Strings.InfoIxdatecBody;
             // Only the first two lines of the text are shown, and any further lines are dropped.
-            var textArr = text.Split(new string[] { Environment.NewLine }, StringSplitOptions.None);
+            var textArr = Strings.InfoIxdatecBody.Split(new string[] { Environment.NewLine }, StringSplitOptions.None);
 
             if (textArr != null && textArr.Length > 1)
             {
-                this.BodyText1.Text = textArr[0].ToString();
-                this.BodyText2.Text = textArr[1].ToString();
+                this.BodyText1.Text = textArr[0];
+                this.BodyText2.Text = textArr[1];
             }
             else if (textArr != null && textArr.Length == 1)
             {
-                this.BodyText1.Text = textArr[0].ToString();
+                this.BodyText1.Text = textArr[0];
             }
             else
             {

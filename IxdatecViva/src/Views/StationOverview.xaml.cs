@@ -191,8 +191,6 @@ namespace Ixdatec.Viva.Views
             MainContent.ColumnDefinitions.Clear();
             MainContent.Children.Clear();
 
-            Color[] backColors = _backColors;
-
             //Header
             Title = _viewModel.Station.StationName;
 
@@ -214,7 +212,7 @@ namespace Ixdatec.Viva.Views
                     // F1 with the invariant culture always gives one decimal and a dot, e.g. 3.456
                     // becomes "3.5" whatever the phone's locale. At zero strength the direction
                     // text stays empty.
-                    var windGustLayout = new WindView(backColors[0], Icons.WindGusts, wg.WindStrength.ToString("F1", System.Globalization.CultureInfo.InvariantCulture),
+                    var windGustLayout = new WindView(_backColors[0], Icons.WindGusts, wg.WindStrength.ToString("F1", System.Globalization.CultureInfo.InvariantCulture),
                         title,
                         wg.WindStrength == 0 ? string.Empty : $"{wg.Value.Split(' ')[0]} {wg.Heading}°",
                         wg.Heading,
@@ -231,7 +229,7 @@ namespace Ixdatec.Viva.Views
                 }
                 else
                 {
-                    var windGustLayout = new ErrorView(backColors[0], Icons.WindGusts, Strings.StationWindGusts);
+                    var windGustLayout = new ErrorView(_backColors[0], Icons.WindGusts, Strings.StationWindGusts);
                     wrapLayout.Add(windGustLayout);
                 }
             }
@@ -243,7 +241,7 @@ namespace Ixdatec.Viva.Views
                 if (aw.IsOk)
                 {
                     string title = Strings.StationAverageWind;
-                    var avgWindLayout = new WindView(backColors[1], Icons.AverageWind, aw.WindStrength.ToString("F1", System.Globalization.CultureInfo.InvariantCulture),
+                    var avgWindLayout = new WindView(_backColors[1], Icons.AverageWind, aw.WindStrength.ToString("F1", System.Globalization.CultureInfo.InvariantCulture),
                         title,
                         aw.WindStrength == 0 ? string.Empty : $"{aw.Value.Split(' ')[0]} {aw.Heading}°",
                         aw.Heading,
@@ -258,7 +256,7 @@ namespace Ixdatec.Viva.Views
                 }
                 else
                 {
-                    var avgWindLayout = new ErrorView(backColors[1], Icons.AverageWind, Strings.StationAverageWind);
+                    var avgWindLayout = new ErrorView(_backColors[1], Icons.AverageWind, Strings.StationAverageWind);
                     wrapLayout.Add(avgWindLayout);
                 }
             }
@@ -273,7 +271,7 @@ namespace Ixdatec.Viva.Views
                 {
                     if (item.IsOk)
                     {
-                        var waterLevelView = new WaterLevelView(backColors[2], item.Value, item.Unit, item.Updated,
+                        var waterLevelView = new WaterLevelView(_backColors[2], item.Value, item.Unit, item.Updated,
                             wl.WaterLevelRef, wl.IsMVY);
                         // Reference and IsMVY live on the parent group. They are copied onto each
                         // detail because only the detail is passed to ShowHistory.
@@ -289,7 +287,7 @@ namespace Ixdatec.Viva.Views
                     }
                     else
                     {
-                        var waterLevelview = new ErrorView(backColors[2], Icons.WaterLevelOver, Strings.StationWaterLevel);
+                        var waterLevelview = new ErrorView(_backColors[2], Icons.WaterLevelOver, Strings.StationWaterLevel);
                         wrapLayout.Add(waterLevelview);
                     }
                 }
@@ -326,7 +324,7 @@ namespace Ixdatec.Viva.Views
                                     break;
                             }
                         }
-                        var waterTempView = new WaterTemperatureView(backColors[3], item.Value, item.Unit, title, item.Updated);
+                        var waterTempView = new WaterTemperatureView(_backColors[3], item.Value, item.Unit, title, item.Updated);
                         item.SensorChartTitle = title;
                         waterTempView.GestureRecognizers.Add(new TapGestureRecognizer
                         {
@@ -337,7 +335,7 @@ namespace Ixdatec.Viva.Views
                     }
                     else
                     {
-                        var waterTempView = new ErrorView(backColors[3], Icons.WaterTempPlus, Strings.StationWaterTemp);
+                        var waterTempView = new ErrorView(_backColors[3], Icons.WaterTempPlus, Strings.StationWaterTemp);
                         wrapLayout.Add(waterTempView);
                     }
                 }
@@ -350,7 +348,7 @@ namespace Ixdatec.Viva.Views
                 if (at.IsOk)
                 {
                     string title = Strings.StationAirTemp;
-                    var airTemp = new AirTemperatureView(backColors[4], at.Value, at.Unit, at.Updated);
+                    var airTemp = new AirTemperatureView(_backColors[4], at.Value, at.Unit, at.Updated);
                     at.SensorChartTitle = title;
                     airTemp.GestureRecognizers.Add(new TapGestureRecognizer
                     {
@@ -361,13 +359,13 @@ namespace Ixdatec.Viva.Views
                 }
                 else
                 {
-                    var airTemp = new ErrorView(backColors[4], Icons.AirTempPlus, Strings.StationAirTemp);
+                    var airTemp = new ErrorView(_backColors[4], Icons.AirTempPlus, Strings.StationAirTemp);
                     wrapLayout.Add(airTemp);
                 }
             }
 
             //Dewpoint Temperature
-            AddDewpointTemperatureLayout(wrapLayout, backColors);
+            AddDewpointTemperatureLayout(wrapLayout, _backColors);
 
             //Air Pressure
             var ap = _viewModel.Station.AirPressure;
@@ -376,7 +374,7 @@ namespace Ixdatec.Viva.Views
                 if (ap.IsOk)
                 {
                     string title = Strings.StationAirPressure;
-                    var airPressure = new AirPressureView(backColors[5], ap.Value, ap.Unit, ap.Updated);
+                    var airPressure = new AirPressureView(_backColors[5], ap.Value, ap.Unit, ap.Updated);
                     ap.SensorChartTitle = title;
                     airPressure.GestureRecognizers.Add(new TapGestureRecognizer
                     {
@@ -387,7 +385,7 @@ namespace Ixdatec.Viva.Views
                 }
                 else
                 {
-                    var airPressure = new ErrorView(backColors[5], Icons.AirPressure, Strings.StationAirPressure);
+                    var airPressure = new ErrorView(_backColors[5], Icons.AirPressure, Strings.StationAirPressure);
                     wrapLayout.Add(airPressure);
                 }
             }
@@ -399,7 +397,7 @@ namespace Ixdatec.Viva.Views
                 if (v.IsOk)
                 {
                     string title = Strings.StationVisibility;
-                    var visibility = new VisibilityView(backColors[0], v.Value, v.Unit, v.Updated);
+                    var visibility = new VisibilityView(_backColors[0], v.Value, v.Unit, v.Updated);
                     v.SensorChartTitle = title;
                     visibility.GestureRecognizers.Add(new TapGestureRecognizer
                     {
@@ -410,7 +408,7 @@ namespace Ixdatec.Viva.Views
                 }
                 else
                 {
-                    var visibility = new ErrorView(backColors[0], Icons.Visibility, Strings.StationVisibility);
+                    var visibility = new ErrorView(_backColors[0], Icons.Visibility, Strings.StationVisibility);
                     wrapLayout.Add(visibility);
                 }
             }
@@ -448,7 +446,7 @@ namespace Ixdatec.Viva.Views
                     string unit = item.Unit.ToLower() == "knop" ? Strings.UnitKnot : item.Unit;
                     if (item.IsOk)
                     {
-                        var stream = new StreamView(backColors[i % backColors.Length], Icons.Stream, item.StreamStrength.ToString("F1", System.Globalization.CultureInfo.InvariantCulture),
+                        var stream = new StreamView(_backColors[i % _backColors.Length], Icons.Stream, item.StreamStrength.ToString("F1", System.Globalization.CultureInfo.InvariantCulture),
                             title,
                             item.StreamStrength == 0 ? string.Empty : $"{item.Value.Split(' ')[0]} {item.Heading}°",
                             item.Heading,
@@ -465,7 +463,7 @@ namespace Ixdatec.Viva.Views
                     }
                     else
                     {
-                        var wave = new ErrorView(backColors[i % backColors.Length], Icons.Stream, title);
+                        var wave = new ErrorView(_backColors[i % _backColors.Length], Icons.Stream, title);
                         wrapLayout.Add(wave);
                     }
                     i++;
@@ -485,7 +483,7 @@ namespace Ixdatec.Viva.Views
                     string title = item.SensorName.ToLower().Contains("höjd") ? Strings.StationWaveHeight : Strings.StationWavePeriod;
                     if (item.IsOk)
                     {
-                        var wave = new WaveView(backColors[i % backColors.Length], Icons.Wave, item.WaveStrength.ToString("F1", System.Globalization.CultureInfo.InvariantCulture),
+                        var wave = new WaveView(_backColors[i % _backColors.Length], Icons.Wave, item.WaveStrength.ToString("F1", System.Globalization.CultureInfo.InvariantCulture),
                             title,
                             item.WaveStrength == 0 ? string.Empty : $"{item.Value.Split(' ')[0]} {item.Heading}°",
                             item.Heading,
@@ -501,7 +499,7 @@ namespace Ixdatec.Viva.Views
                     }
                     else
                     {
-                        var wave = new ErrorView(backColors[i % backColors.Length], Icons.Wave, title);
+                        var wave = new ErrorView(_backColors[i % _backColors.Length], Icons.Wave, title);
                         wrapLayout.Add(wave);
                     }
                     i++;
@@ -559,7 +557,7 @@ namespace Ixdatec.Viva.Views
                     }
                     if (item.IsOk)
                     {
-                        var waterType = new WaterView(backColors[i % backColors.Length], title, item.Value, item.Unit, item.Updated);
+                        var waterType = new WaterView(_backColors[i % _backColors.Length], title, item.Value, item.Unit, item.Updated);
                         item.SensorChartTitle = title;
                         waterType.GestureRecognizers.Add(new TapGestureRecognizer
                         {
@@ -570,7 +568,7 @@ namespace Ixdatec.Viva.Views
                     }
                     else 
                     {
-                        var waterType = new ErrorView(backColors[i % backColors.Length], Icons.Water, title);
+                        var waterType = new ErrorView(_backColors[i % _backColors.Length], Icons.Water, title);
                         wrapLayout.Add(waterType);
                     }
                     i++;
@@ -589,7 +587,7 @@ namespace Ixdatec.Viva.Views
                     string title = item.SensorName.ToLower().Contains("hagel") ? Strings.StationHailIntensity : Strings.StationRainIntensity;
                     if (item.IsOk)
                     {
-                        var rainView = new RainView(backColors[i % backColors.Length], title, item.Value, item.Unit, item.Updated);
+                        var rainView = new RainView(_backColors[i % _backColors.Length], title, item.Value, item.Unit, item.Updated);
                         item.SensorChartTitle = title;
                         rainView.GestureRecognizers.Add(new TapGestureRecognizer
                         {
@@ -600,7 +598,7 @@ namespace Ixdatec.Viva.Views
                     }
                     else
                     {
-                        var rainView = new ErrorView(backColors[i % backColors.Length], Icons.Ekolv, title);
+                        var rainView = new ErrorView(_backColors[i % _backColors.Length], Icons.Ekolv, title);
                         wrapLayout.Add(rainView);
                     }
                     i++;
@@ -617,7 +615,7 @@ namespace Ixdatec.Viva.Views
                     if(item.IsOk)
                     {
                         string title = Strings.StationAir;
-                        var airView = new AirView(backColors[i % backColors.Length], title, item.Value, item.Unit, item.Updated);
+                        var airView = new AirView(_backColors[i % _backColors.Length], title, item.Value, item.Unit, item.Updated);
                         item.SensorChartTitle = title;
                         airView.GestureRecognizers.Add(new TapGestureRecognizer
                         {
@@ -629,7 +627,7 @@ namespace Ixdatec.Viva.Views
                     else
                     {
                         string title = Strings.StationAir;
-                        var airView = new ErrorView(backColors[i % backColors.Length], Icons.Ekolv, title);
+                        var airView = new ErrorView(_backColors[i % _backColors.Length], Icons.Ekolv, title);
                         wrapLayout.Add(airView);
                     }
                     i++;

@@ -31,8 +31,6 @@ namespace Ixdatec.Viva.Droid.Renderers {
 
         public ExtendedMapRenderer(Android.Content.Context context) : base(context) {
             _context = context;
-            _mapDrawn = false;
-            _reason = -1;
         }
 
         protected override void OnMapReady(GoogleMap googleMap) {
@@ -43,8 +41,7 @@ namespace Ixdatec.Viva.Droid.Renderers {
             }
             _nativeMap = googleMap;
 
-            var styleMap = GetMapStyleOptions();
-            _nativeMap.SetMapStyle(styleMap);
+            _nativeMap.SetMapStyle(GetMapStyleOptions());
             _nativeMap.SetOnMarkerClickListener(this);
             _nativeMap.SetOnCameraMoveStartedListener(this);
             _nativeMap.SetOnCameraIdleListener(this);
@@ -227,8 +224,7 @@ namespace Ixdatec.Viva.Droid.Renderers {
                         }
                     }
 
-                    var bitmapDescriptor = BitmapDescriptorFactory.FromBitmap(bitmapCopy);
-                    return bitmapDescriptor;
+                    return BitmapDescriptorFactory.FromBitmap(bitmapCopy);
                 }
             }
         }
@@ -263,7 +259,6 @@ namespace Ixdatec.Viva.Droid.Renderers {
                             }
                         }
                     }
-                    return;
                 };
             }
         }
@@ -321,8 +316,7 @@ namespace Ixdatec.Viva.Droid.Renderers {
             }
 
             if (e.PropertyName == "MapTheme") {
-                var styleMap = GetMapStyleOptions();
-                _nativeMap.SetMapStyle(styleMap);
+                _nativeMap.SetMapStyle(GetMapStyleOptions());
             }
         }
 
