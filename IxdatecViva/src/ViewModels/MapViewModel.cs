@@ -82,15 +82,9 @@ namespace Ixdatec.Viva.ViewModels
             // IsLeavingView is only ever set to true in this class. It disables further taps so a
             // second navigation can't be queued while the page is leaving.
             ShowOverview = new RelayCommand<int>(id => {
-                try
-                {
-                    IsLeavingView = true;
+                IsLeavingView = true;
 
-                    Navigation.NavigateTo(VivaViews.StationOverview, id);
-                }
-                finally
-                {
-                }
+                Navigation.NavigateTo(VivaViews.StationOverview, id);
             }, x => !IsLeavingView);
 
             // Working is held for the navigation call, which disables Update in the meantime.
@@ -428,11 +422,8 @@ namespace Ixdatec.Viva.ViewModels
                 // Values that differ only in letter case are treated as equal and are not stored.
                 if (string.Equals(_waterLevelRef, value, StringComparison.CurrentCultureIgnoreCase)) return;
 
-                if (value != WaterLevelRef)
-                {
-                    _waterLevelRef = value;
-                    RaisePropertyChanged(nameof(WaterLevelRef));
-                }
+                _waterLevelRef = value;
+                RaisePropertyChanged(nameof(WaterLevelRef));
             }
         }
 
@@ -442,12 +433,9 @@ namespace Ixdatec.Viva.ViewModels
             set
             {
                 if (_showChart == value) return;
-                if (value != ShowChart)
-                {
-                    _showChart = value;
-                    RaisePropertyChanged();
-                    ViVaSettings.ShowChart = value;
-                }
+                _showChart = value;
+                RaisePropertyChanged();
+                ViVaSettings.ShowChart = value;
             }
         }
 

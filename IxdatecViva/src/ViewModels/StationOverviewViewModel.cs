@@ -193,19 +193,12 @@ namespace Ixdatec.Viva.ViewModels
 
         private void ShowHistoryExecute(Information<string> obj)
         {
-            try
-            {
-                // Set before navigating, so a second tap cannot start another navigation while the
-                // page is leaving.
-                IsLeavingView = true;
-                // The history page receives the station id and the tapped item together as a
-                // Tuple<int, Information<string>>.
-                Navigation.NavigateTo(VivaViews.History, new Tuple<int, Information<string>>(Station.Id, obj));
-            }
-            finally
-            {
-
-            }
+            // Set before navigating, so a second tap cannot start another navigation while the
+            // page is leaving.
+            IsLeavingView = true;
+            // The history page receives the station id and the tapped item together as a
+            // Tuple<int, Information<string>>.
+            Navigation.NavigateTo(VivaViews.History, new Tuple<int, Information<string>>(Station.Id, obj));
         }
 
         private bool ShowHistoryCanExecute(Information<string> arg)
@@ -221,11 +214,8 @@ namespace Ixdatec.Viva.ViewModels
             set
             {
                 if (_isMVY == value) return;
-                if (value != IsMVY)
-                {
-                    _isMVY = value;
-                    RaisePropertyChanged();
-                }
+                _isMVY = value;
+                RaisePropertyChanged();
             }
         }
         /// <summary>

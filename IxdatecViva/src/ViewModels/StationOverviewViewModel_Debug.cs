@@ -202,16 +202,9 @@ namespace Ixdatec.Viva.ViewModels
 
         private void ShowHistoryExecute(Information<string> obj)
         {
-            try
-            {
-                // Set before navigating, so repeated taps cannot start a second navigation.
-                IsLeavingView = true;
-                Navigation.NavigateTo(VivaViews.History, new Tuple<int, Information<string>>(Station.Id, obj));
-            }
-            finally
-            {
-
-            }
+            // Set before navigating, so repeated taps cannot start a second navigation.
+            IsLeavingView = true;
+            Navigation.NavigateTo(VivaViews.History, new Tuple<int, Information<string>>(Station.Id, obj));
         }
 
         private bool ShowHistoryCanExecute(Information<string> arg)
