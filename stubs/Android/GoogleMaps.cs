@@ -73,7 +73,11 @@ namespace Android.Gms.Maps
             public Marker Marker { get; }
         }
 
-        public const int ReasonDeveloperAnimation = 3;
+        public abstract class OnCameraMoveStartedListener
+        {
+            public const int ReasonGesture = 1;
+            public const int ReasonDeveloperAnimation = 3;
+        }
 
         IOnMarkerClickListener _markerClick;
         IOnCameraIdleListener _cameraIdle;
@@ -117,7 +121,7 @@ namespace Android.Gms.Maps
             return overlay;
         }
 
-        public void MoveCamera(CameraUpdate update) => Move(update, ReasonDeveloperAnimation);
+        public void MoveCamera(CameraUpdate update) => Move(update, OnCameraMoveStartedListener.ReasonDeveloperAnimation);
 
         void Move(CameraUpdate update, int reason)
         {

@@ -40,7 +40,7 @@ namespace Ixdatec.Viva.Views
 
             base.OnAppearing();
 
-            if (Device.RuntimePlatform == "iOS")
+            if (Device.RuntimePlatform == Device.iOS)
             {
                 (Application.Current.MainPage as FlyoutPage).IsGestureEnabled = false;
             }

@@ -25,7 +25,7 @@ namespace Ixdatec.Viva.Views
             base.OnAppearing(); 
             // On iOS this needs MainPage to be a FlyoutPage. It turns the swipe gesture back on
             // each time the list appears.
-            if (Device.RuntimePlatform == "iOS") (Application.Current.MainPage as FlyoutPage).IsGestureEnabled = true;
+            if (Device.RuntimePlatform == Device.iOS) (Application.Current.MainPage as FlyoutPage).IsGestureEnabled = true;
         }
     }
 }

@@ -79,9 +79,9 @@ namespace Ixdatec.Viva.Droid.Renderers {
 
         // we can use this to save the posiiton of the map when the user stops dragging
         void GoogleMap.IOnCameraIdleListener.OnCameraIdle() {
-            // Reason 1 is a gesture-started move; only camera moves begun by the user save the
-            // view, so programmatic moves such as the initial MoveCamera do not overwrite it.
-            if (_reason == 1) {
+            // Only camera moves begun by a gesture save the view, so programmatic moves such as the
+            // initial MoveCamera do not overwrite it.
+            if (_reason == GoogleMap.OnCameraMoveStartedListener.ReasonGesture) {
                 SavePosition();
             }
         }
@@ -315,7 +315,7 @@ namespace Ixdatec.Viva.Droid.Renderers {
                 SavePosition();
             }
 
-            if (e.PropertyName == "MapTheme") {
+            if (e.PropertyName == ExtendedMap.MapThemeProperty.PropertyName) {
                 _nativeMap.SetMapStyle(GetMapStyleOptions());
             }
         }
