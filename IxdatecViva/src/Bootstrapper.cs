@@ -77,7 +77,7 @@ namespace Ixdatec.Viva
 
             var container = builder.Build();
 
-            // If Stylecommenct is used in your mvvm set up put the following line in your Bootstrapper.cs
+            // If CommonServiceLocator is used in your mvvm set up put the following line in your Bootstrapper.cs
             ServiceLocator.SetLocatorProvider(() => new AutofacServiceLocator(container));
 
             // The map becomes the root of the first detail stack.
@@ -112,7 +112,7 @@ namespace Ixdatec.Viva
             // Comunicates to user that request for new data failed.
             IRestClient restClient = ServiceLocator.Current.GetInstance<IRestClient>();
             restClient.ConnectionFailed += RestClient_ConnectionFailed;
-            restClient.SeaWeatherResponeFailed += RestClient_SeaWeatherResponeFailed;
+            restClient.SeaWeatherResponseFailed += RestClient_SeaWeatherResponseFailed;
             
             // Tells static storage that the app is initialized.
             ViVaSettings.IsInitialized = true;
@@ -122,7 +122,7 @@ namespace Ixdatec.Viva
         }
 
 
-        private static void RestClient_SeaWeatherResponeFailed(object sender, EventArgs e)
+        private static void RestClient_SeaWeatherResponseFailed(object sender, EventArgs e)
         {
             // Alerts are throttled. The time is updated on every failure, so an alert shows only
             // after 60 s without failures. Example: failures at 0 s, 30 s and 80 s show one alert,

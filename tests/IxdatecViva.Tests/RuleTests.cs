@@ -175,11 +175,11 @@ namespace IxdatecViva.Tests
         private sealed class InstantClient : IRestClient
         {
             public event EventHandler ConnectionFailed { add { } remove { } }
-            public event EventHandler SeaWeatherResponeFailed { add { } remove { } }
+            public event EventHandler SeaWeatherResponseFailed { add { } remove { } }
 
             public Task<T> Get<T>(string url) => Task.FromResult(default(T));
 
-            public Task<string> GetSeaWheater(string url) => Task.FromResult<string>(null);
+            public Task<string> GetSeaWeather(string url) => Task.FromResult<string>(null);
         }
 
         private sealed class ForecastClient : IRestClient
@@ -191,7 +191,7 @@ namespace IxdatecViva.Tests
             public string Url { get; private set; }
 
             public event EventHandler ConnectionFailed { add { } remove { } }
-            public event EventHandler SeaWeatherResponeFailed { add { } remove { } }
+            public event EventHandler SeaWeatherResponseFailed { add { } remove { } }
 
             public Task<T> Get<T>(string url)
             {
@@ -208,7 +208,7 @@ namespace IxdatecViva.Tests
                 return Task.FromResult((T)result);
             }
 
-            public Task<string> GetSeaWheater(string url) => Task.FromResult<string>(null);
+            public Task<string> GetSeaWeather(string url) => Task.FromResult<string>(null);
         }
     }
 }

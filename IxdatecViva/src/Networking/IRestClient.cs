@@ -13,10 +13,10 @@ namespace Ixdatec.Viva.Networking
         /// <summary>
         /// Raised when the sea-weather report cannot be fetched.
         /// </summary>
-        event EventHandler SeaWeatherResponeFailed;
+        event EventHandler SeaWeatherResponseFailed;
 
         Task<T> Get<T>(string url);
 
-        Task<string> GetSeaWheater(string url);
+        Task<string> GetSeaWeather(string url);
     }
 }

@@ -18,7 +18,7 @@ namespace Ixdatec.Viva.Networking
         private static readonly JsonSerializerSettings _jsonSettings = new JsonSerializerSettings { DateParseHandling = DateParseHandling.None };
 
         public event EventHandler ConnectionFailed;
-        public event EventHandler SeaWeatherResponeFailed;
+        public event EventHandler SeaWeatherResponseFailed;
 
         public async Task<T> Get<T>(string url)
         {
@@ -34,7 +34,7 @@ namespace Ixdatec.Viva.Networking
             }
         }
 
-        public async Task<string> GetSeaWheater(string url)
+        public async Task<string> GetSeaWeather(string url)
         {
             try
             {
@@ -42,7 +42,7 @@ namespace Ixdatec.Viva.Networking
             }
             catch (Exception)
             {
-                RaiseOnMainThread(SeaWeatherResponeFailed);
+                RaiseOnMainThread(SeaWeatherResponseFailed);
                 return null;
             }
         }

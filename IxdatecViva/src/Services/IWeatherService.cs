@@ -6,7 +6,7 @@ namespace Ixdatec.Viva.Services
 {
     public interface IWeatherService
     {
-        Task<List<WeatherForecast>> GetForecast(double latitide, double longitude);
+        Task<List<WeatherForecast>> GetForecast(double latitude, double longitude);
 
         Task<List<WeatherInfo>> GetSeaWeatherFromApi();
 

@@ -29,14 +29,14 @@ namespace Ixdatec.Viva.Services
         /// <summary>
         /// get forecast from api
         /// </summary>
-        /// <param name="latitide"></param>
+        /// <param name="latitude"></param>
         /// <param name="longitude"></param>
         /// <returns></returns>
-        public async Task<List<WeatherForecast>> GetForecast(double latitide, double longitude)
+        public async Task<List<WeatherForecast>> GetForecast(double latitude, double longitude)
         {
             // The point query takes longitude before latitude, which is the reverse of this
             // method's parameter order.
-            var url = string.Format("https://opendata-download-metfcst.smhi.se/api/category/pmp3g/version/2/geotype/point/lon/{0}/lat/{1}/data.json", longitude, latitide);
+            var url = string.Format("https://opendata-download-metfcst.smhi.se/api/category/pmp3g/version/2/geotype/point/lon/{0}/lat/{1}/data.json", longitude, latitude);
             // string.Format uses the current culture, so under sv-SE a longitude of 11.97 is
             // written as "11,97". Turning every comma into a dot gives the dotted form the query
             // needs. The template itself contains no commas, so only the numbers change.
@@ -91,7 +91,7 @@ namespace Ixdatec.Viva.Services
                     url += "?english=true";
                 }                
             }
-            var rawjson = await _restClient.GetSeaWheater(url);
+            var rawjson = await _restClient.GetSeaWeather(url);
             var result = new List<WeatherInfo>();
             // A null or empty reply gives an empty list and leaves any earlier cached list in
             // place.

@@ -26,11 +26,11 @@ namespace Ixdatec.Viva.ViewModels
             ReportedBy = weather.ReportedBy;
             // This is an IANA zone id, so it resolves only where the platform uses IANA names, as
             // on Android and iOS.
-            var estZone = TimeZoneInfo.FindSystemTimeZoneById("Europe/Paris");
+            var centralEuropeanZone = TimeZoneInfo.FindSystemTimeZoneById("Europe/Paris");
             // ToUniversalTime treats an Unspecified kind as local time. For example, 12:00 UTC in
             // summer becomes 14:00 in this zone (offset +2).
             var timeUtc = weather.Updated.ToUniversalTime();
-            var timeLocal = TimeZoneInfo.ConvertTimeFromUtc(timeUtc, estZone);
+            var timeLocal = TimeZoneInfo.ConvertTimeFromUtc(timeUtc, centralEuropeanZone);
 
             // 24-hour clock, with minutes and no seconds.
             Updated = timeLocal.ToString("yyyy-MM-dd HH:mm");

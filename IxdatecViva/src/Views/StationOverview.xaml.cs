@@ -93,7 +93,7 @@ namespace Ixdatec.Viva.Views
             }
         }
 
-        private string SetPosition()
+        private string GetPositionText()
         {
             return "N " + DegDecToDegMin(_viewModel.Station.Latitude) + " E " + DegDecToDegMin(_viewModel.Station.Longitude);
         }
@@ -194,7 +194,7 @@ namespace Ixdatec.Viva.Views
             //Header
             Title = _viewModel.Station.StationName;
 
-            StationPosition.Text = SetPosition();
+            StationPosition.Text = GetPositionText();
 
             // Header color is set again on every rebuild, together with the position text.
             StationPosition.BackgroundColor = Color.FromHex("00aeef");
@@ -287,8 +287,8 @@ namespace Ixdatec.Viva.Views
                     }
                     else
                     {
-                        var waterLevelview = new ErrorView(_backColors[2], Icons.WaterLevelOver, Strings.StationWaterLevel);
-                        wrapLayout.Add(waterLevelview);
+                        var waterLevelView = new ErrorView(_backColors[2], Icons.WaterLevelOver, Strings.StationWaterLevel);
+                        wrapLayout.Add(waterLevelView);
                     }
                 }
             }
@@ -463,20 +463,20 @@ namespace Ixdatec.Viva.Views
                     }
                     else
                     {
-                        var wave = new ErrorView(_backColors[i % _backColors.Length], Icons.Stream, title);
-                        wrapLayout.Add(wave);
+                        var stream = new ErrorView(_backColors[i % _backColors.Length], Icons.Stream, title);
+                        wrapLayout.Add(stream);
                     }
                     i++;
                 }
             }
 
             //Wave
-            var wave2 = _viewModel.Station.Wave;
-            if (wave2 != null && wave2.WaveDetails != null && wave2.WaveDetails.Count > 0)
+            var waves = _viewModel.Station.Wave;
+            if (waves != null && waves.WaveDetails != null && waves.WaveDetails.Count > 0)
             {
                 // Starts at 2 so the first wave tile differs in color from the first stream tile.
                 int i = 2;
-                foreach (var item in wave2.WaveDetails)
+                foreach (var item in waves.WaveDetails)
                 {
                     // Any name containing "höjd" is treated as wave height; every other wave
                     // sensor is shown as a period.

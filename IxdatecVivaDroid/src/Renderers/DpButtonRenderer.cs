@@ -11,7 +11,7 @@ namespace Ixdatec.Viva.Droid.Renderers
         {
         }
 
-        protected void setFontSizeAgain()
+        protected void SetFontSizeAgain()
         {
             var button = Control;
             var element = Element;
@@ -31,7 +31,7 @@ namespace Ixdatec.Viva.Droid.Renderers
         {
             base.OnElementChanged(e);
             // This runs after base, so it overrides the size base just applied.
-            setFontSizeAgain();
+            SetFontSizeAgain();
         }
     }
 }

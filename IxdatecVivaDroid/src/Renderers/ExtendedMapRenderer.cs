@@ -134,8 +134,8 @@ namespace Ixdatec.Viva.Droid.Renderers {
                 var splits = pin.Url.Split('.');
 
                 int id = Application.Context.Resources.GetIdentifier(splits[0], "drawable", Application.Context.PackageName);
-                var bitmaoOrig = BitmapFactory.DecodeResource(Application.Context.Resources, id);
-                var bitmapDescriptor = BitmapDescriptorFactory.FromBitmap(bitmaoOrig);
+                var bitmapOrig = BitmapFactory.DecodeResource(Application.Context.Resources, id);
+                var bitmapDescriptor = BitmapDescriptorFactory.FromBitmap(bitmapOrig);
 
                 var markerOption = new MarkerOptions();
                 markerOption.SetPosition(new LatLng(pin.Pin.Position.Latitude, pin.Pin.Position.Longitude));
@@ -158,7 +158,7 @@ namespace Ixdatec.Viva.Droid.Renderers {
 
                     // Only a positive rounded value replaces the text; zero, negative or
                     // unparsable readings show the pin's own text unchanged.
-                    bitmapDescriptor = GetCustomBitmapDescriptor(bitmaoOrig, val > 0 ? val.ToString() : pin.Text, pin.Style);
+                    bitmapDescriptor = GetCustomBitmapDescriptor(bitmapOrig, val > 0 ? val.ToString() : pin.Text, pin.Style);
                 }
 
                 markerOption.SetIcon(bitmapDescriptor);
@@ -247,14 +247,14 @@ namespace Ixdatec.Viva.Droid.Renderers {
                                 // Markers and custom pins are matched by exact latitude and
                                 // longitude equality, so the positions passed in must be the same
                                 // values the pins were created with.
-                                var pin2 = _pins.FirstOrDefault(x => x.Key.Latitude == pin.Latitude && x.Key.Longitude == pin.Longitude);
+                                var markerEntry = _pins.FirstOrDefault(x => x.Key.Latitude == pin.Latitude && x.Key.Longitude == pin.Longitude);
                                 // A missing key gives the default pair, whose Value is null, so
                                 // only found markers are removed.
-                                if (!pin2.Equals(default(KeyValuePair<Xamarin.Forms.Maps.Position, Marker>))) {
-                                    pin2.Value.Remove();
-                                    _pins.Remove(pin2.Key);
-                                    var pin3 = _customMap.CustomPins.FirstOrDefault(x => x.Pin.Position.Latitude == pin.Latitude && x.Pin.Position.Longitude == pin.Longitude);
-                                    _customMap.CustomPins.Remove(pin3);
+                                if (!markerEntry.Equals(default(KeyValuePair<Xamarin.Forms.Maps.Position, Marker>))) {
+                                    markerEntry.Value.Remove();
+                                    _pins.Remove(markerEntry.Key);
+                                    var customPin = _customMap.CustomPins.FirstOrDefault(x => x.Pin.Position.Latitude == pin.Latitude && x.Pin.Position.Longitude == pin.Longitude);
+                                    _customMap.CustomPins.Remove(customPin);
                                 }
                             }
                         }
