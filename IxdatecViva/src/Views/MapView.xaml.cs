@@ -40,14 +40,14 @@ namespace Ixdatec.Viva.Views
         /// Only ever set to true, so once the page has disappeared the map's "Remove" change no
         /// longer reinitialises the view model.
         /// </summary>
-        private bool _isNavigatedTo;
+        private bool _hasDisappeared;
         private List<WeatherInfo> _weatherList;
 
         private MapViewModel _viewModel => BindingContext as MapViewModel;
 
         protected override void OnDisappearing()
         {
-            _isNavigatedTo = true;
+            _hasDisappeared = true;
             SetMapThemeEnum( _extendedMap );
             base.OnDisappearing();
             MessagingCenter.Send( this, "PreventLandscape" );
@@ -74,7 +74,7 @@ namespace Ixdatec.Viva.Views
         public MapView()
         {
             _firstTime = true;
-            _isNavigatedTo = false;
+            _hasDisappeared = false;
 
             InitializeComponent();
             On<iOS>().SetUseSafeArea( true );
@@ -178,7 +178,7 @@ namespace Ixdatec.Viva.Views
             {
                 // Runs when the map's Remove property changes, but only until the page has first
                 // disappeared.
-                if ( e.PropertyName == "Remove" && !_isNavigatedTo )
+                if ( e.PropertyName == "Remove" && !_hasDisappeared )
                 {
                     await _viewModel.Initialize();
                 }
