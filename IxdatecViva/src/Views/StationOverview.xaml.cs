@@ -117,9 +117,9 @@ namespace Ixdatec.Viva.Views
         private void Item_Clicked(object sender, EventArgs e)
         {
             var item = (ToolbarItem)sender;
-            // The casts make this a reference comparison. It matches only when the icon is the
-            // same instance held by Icons.AddAsFavorite.
-            var added = (object)item.IconImageSource == (object)Icons.AddAsFavorite;
+            // A reference comparison: it matches only when the icon is the same instance held by
+            // Icons.AddAsFavorite.
+            var added = item.IconImageSource == Icons.AddAsFavorite;
             item.IconImageSource = added ? Icons.RemoveFavorite : Icons.AddAsFavorite;
             item.Text = added ? Strings.ToolbarRemoveAsFavorite : Strings.ToolbarAddAsFavorite;
         }
